@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StartUp : MonoBehaviour
+{
+    public GameObject startPanel;
+    void Start()
+    {
+        startPanel.SetActive(true);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
+
+public class Wearables : MonoBehaviour
+{
+    public WearablesList wearablesDB;
+}
