@@ -33,7 +33,7 @@ public class BlockSystem : MonoBehaviour
 
         // Plain blocks react only to blocks above them, while other items also react to specials
         // and props.
-        if (item.type == ItemType.block)
+        if (item.type == ItemType.Blocks)
         {
             blockLayer = LayerMask.GetMask("Blocks");
         }

@@ -1,0 +1,151 @@
+// The Player's typed commands, shared with the tests: each one sets the host's input state, runs frames and prints what changed.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using StandIn;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public class Commands
+    {
+        readonly TextWriter output;
+        Dictionary<GameObject, (bool active, string text)> before = new();
+
+        public Commands(TextWriter output) { this.output = output; }
+
+        /// <summary>Registers the scene builders and builds scene 0, as Unity does at start, then runs one frame.</summary>
+        public void Start(int scene = 0)
+        {
+            Host.SetOutput(line => output.WriteLine(line));
+            Scenes.Register();
+            Host.BuildScene(scene);
+            before = Snapshot();
+            Host.Frame();
+            Report();
+        }
+
+        public void Execute(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return;
+            string[] parts = line.Split(' ', 2);
+            string verb = parts[0].ToLowerInvariant(), rest = parts.Length > 1 ? parts[1].Trim() : "";
+            before = Snapshot();
+            switch (verb)
+            {
+                case "click": Click(rest); Host.Frame(); break;
+                case "type":
+                {
+                    string[] a = SplitName(rest);
+                    Input(a[0]).HostType(a[1]);
+                    Host.Frame();
+                    break;
+                }
+                case "enter": Input(rest).HostEndEdit(); Host.Frame(); break;
+                case "key": { var k = KeyNames.Parse(rest); Host.Press(k); Host.Frame(); Host.Release(k); break; }
+                case "hold": Host.Press(KeyNames.Parse(rest)); Host.Frame(); break;
+                case "release": Host.Release(KeyNames.Parse(rest)); Host.Frame(); break;
+                case "cell": Cell(rest); break;
+                case "ui": Host.PointerOverUI = rest == "on"; Host.Frame(); break;
+                case "frames": Host.Frames(int.Parse(rest)); break;
+                case "wait": Host.Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                case "show": Show(rest); return;
+                case "quit": Host.Quit(); return;
+                default: output.WriteLine("? unknown command: " + verb); return;
+            }
+            Report();
+        }
+
+        /// <summary>The name may be quoted to hold spaces: "Soil Block" rest.</summary>
+        static string[] SplitName(string s)
+        {
+            if (s.StartsWith("\""))
+            {
+                int end = s.IndexOf('"', 1);
+                return new[] { s[1..end], s[(end + 1)..].TrimStart() };
+            }
+            string[] p = s.Split(' ', 2);
+            return new[] { p[0], p.Length > 1 ? p[1] : "" };
+        }
+        static string Unquote(string s) => s.Trim().Trim('"');
+
+        /// <summary>An active, interactable Button or Toggle with this name is clicked.</summary>
+        public static void Click(string name)
+        {
+            name = Unquote(name);
+            foreach (var go in Host.AllNamed(name).Where(g => g.activeInHierarchy))
+            {
+                var b = go.GetComponent<Button>();
+                if (b != null && b.isActiveAndEnabled && b.interactable) { b.onClick.Invoke(); return; }
+                var t = go.GetComponent<Toggle>();
+                if (t != null && t.isActiveAndEnabled && t.interactable) { t.isOn = !t.isOn; return; }
+            }
+            throw new InvalidOperationException($"no active, interactable button or toggle named '{name}'");
+        }
+
+        public static TMP_InputField Input(string name)
+        {
+            name = Unquote(name);
+            var f = Host.AllNamed(name).Where(g => g.activeInHierarchy).Select(g => g.GetComponent<TMP_InputField>()).FirstOrDefault(f => f != null);
+            return f ?? throw new InvalidOperationException($"no active input field named '{name}'");
+        }
+
+        /// <summary>Pointer over world cell X,Y of the main camera, a button held for one frame.</summary>
+        public static void Cell(string args)
+        {
+            string[] a = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var world = new Vector3(float.Parse(a[0], CultureInfo.InvariantCulture), float.Parse(a[1], CultureInfo.InvariantCulture));
+            int button = a.Length > 2 ? a[2] switch { "right" => 1, "middle" => 2, _ => 0 } : 0;
+            var cam = Camera.main ?? throw new InvalidOperationException("no main camera");
+            Host.MousePosition = cam.WorldToScreenPoint(world);
+            Host.PressMouse(button);
+            Host.Frame();
+            Host.ReleaseMouse(button);
+        }
+
+        void Show(string name)
+        {
+            name = Unquote(name);
+            var go = Host.Named(name) ?? throw new InvalidOperationException($"no object named '{name}'");
+            output.WriteLine($"{name}: {(go.activeInHierarchy ? "active" : "inactive")}");
+            foreach (var t in go.GetComponentsInChildren<TMP_Text>(true))
+                if (t.text.Length > 0) output.WriteLine($"  {t.name}: {(t.gameObject.activeInHierarchy ? "" : "(hidden) ")}{t.text}");
+            foreach (var f in go.GetComponentsInChildren<TMP_InputField>(true))
+                output.WriteLine($"  {f.name} [field]: {f.text}");
+        }
+
+        static string TextOf(GameObject g)
+        {
+            var t = g.GetComponent<TMP_Text>();
+            if (t != null) return t.text;
+            var f = g.GetComponent<TMP_InputField>();
+            return f?.text;
+        }
+        static Dictionary<GameObject, (bool, string)> Snapshot() =>
+            Host.AllObjects.ToDictionary(g => g, g => (g.activeInHierarchy, TextOf(g)));
+
+        /// <summary>Prints the objects that were shown or hidden, and the texts that changed.</summary>
+        void Report()
+        {
+            var now = Snapshot();
+            var shown = new List<string>(); var hidden = new List<string>();
+            foreach (var (g, (active, text)) in now)
+            {
+                before.TryGetValue(g, out var old);
+                bool existed = before.ContainsKey(g);
+                if (active && (!existed || !old.active) && g.transform.parent?.gameObject is var p && (p == null || !now[p].Item1 || before.ContainsKey(p) && before[p].active)) shown.Add(g.name);
+                if (!active && existed && old.active && (g.transform.parent == null || now[g.transform.parent.gameObject].Item1)) hidden.Add(g.name);
+                if (active && text != null && text.Length > 0 && (!existed || old.text != text)) output.WriteLine($"  {g.name}: {text}");
+            }
+            foreach (var (g, (active, _)) in before)
+                if (active && !now.ContainsKey(g) && (g.transform.parent == null || !before.ContainsKey(g.transform.parent.gameObject) || now.ContainsKey(g.transform.parent.gameObject))) hidden.Add(g.name + " (destroyed)");
+            if (shown.Count > 0) output.WriteLine("  shown: " + string.Join(", ", shown));
+            if (hidden.Count > 0) output.WriteLine("  hidden: " + string.Join(", ", hidden));
+        }
+    }
+}

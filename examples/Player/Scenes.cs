@@ -1,0 +1,44 @@
+// The scene builders: what Unity's scene files hold, made in code. Each scene is split into parts, one file a part.
+using StandIn;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        public static void Register()
+        {
+            Host.RegisterScene(0, MainMenu);
+            Host.RegisterScene(1, Planner);
+            Host.RegisterScene(2, SetCreator);
+        }
+
+        // Scene 0: the main menu.
+        static void MainMenu()
+        {
+            MainMenuPanels();
+            MainMenuPlanners();
+        }
+        static partial void MainMenuPanels();
+        static partial void MainMenuPlanners();
+
+        // Scene 1: the block planner.
+        static void Planner()
+        {
+            PlannerCore();
+            PlannerBlockMenu();
+            PlannerSaving();
+            PlannerCustoms();
+        }
+        static partial void PlannerCore();
+        static partial void PlannerBlockMenu();
+        static partial void PlannerSaving();
+        static partial void PlannerCustoms();
+
+        // Scene 2: the wearables set creator.
+        static void SetCreator()
+        {
+            SetCreatorScene();
+        }
+        static partial void SetCreatorScene();
+    }
+}

@@ -1,0 +1,244 @@
+// Stand-in for Unity's runtime statics: Time, Input, Screen, Application, PlayerPrefs, Debug, inspector attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using StandIn;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+
+    public static class Time
+    {
+        public static float fixedStep = 0.02f;
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float deltaTime => fixedStep * timeScale;
+        public static float unscaledDeltaTime => fixedStep;
+        public static float timeScale { get; set; } = 1;
+        public static int frameCount => Host.FrameCount;
+        internal static void Advance() { time += deltaTime; unscaledTime += fixedStep; }
+        internal static void Reset() { time = 0; unscaledTime = 0; timeScale = 1; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public Vector2 position, deltaPosition;
+        public TouchPhase phase;
+        public int fingerId;
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition => Host.MousePosition;
+        public static Vector2 mouseScrollDelta => Host.ScrollDelta;
+        public static int touchCount => 0;
+        public static bool touchSupported => false;
+        public static Touch GetTouch(int i) => throw new ArgumentException("Index out of bounds.");
+        public static bool anyKey => Host.held.Count > 0 || Host.mouseHeld.Any(b => b);
+        public static bool anyKeyDown => Host.down.Count > 0 || Host.mouseDown.Any(b => b);
+        public static bool GetKey(KeyCode k) => Host.held.Contains(k);
+        public static bool GetKeyDown(KeyCode k) => Host.down.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => Host.up.Contains(k);
+        public static bool GetKey(string name) => GetKey(KeyNames.Parse(name));
+        public static bool GetKeyDown(string name) => GetKeyDown(KeyNames.Parse(name));
+        public static bool GetKeyUp(string name) => GetKeyUp(KeyNames.Parse(name));
+        public static bool GetMouseButton(int b) => Host.mouseHeld[b];
+        public static bool GetMouseButtonDown(int b) => Host.mouseDown[b];
+        public static bool GetMouseButtonUp(int b) => Host.mouseUp[b];
+        public static float GetAxis(string name) => Host.Axes.TryGetValue(name, out var v) ? v : 0;
+        public static float GetAxisRaw(string name) => GetAxis(name);
+        public static bool GetButtonDown(string name) => false;
+    }
+
+    /// <summary>Unity's key names ("s", "space", "left ctrl", "1") to KeyCodes.</summary>
+    public static class KeyNames
+    {
+        public static KeyCode Parse(string name)
+        {
+            string n = name.Trim().ToLowerInvariant();
+            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
+            switch (n)
+            {
+                case "space": return KeyCode.Space;
+                case "return": case "enter": return KeyCode.Return;
+                case "escape": case "esc": return KeyCode.Escape;
+                case "backspace": return KeyCode.Backspace;
+                case "delete": return KeyCode.Delete;
+                case "tab": return KeyCode.Tab;
+                case "left ctrl": case "ctrl": case "leftcontrol": return KeyCode.LeftControl;
+                case "right ctrl": case "rightcontrol": return KeyCode.RightControl;
+                case "left shift": case "shift": case "leftshift": return KeyCode.LeftShift;
+                case "right shift": return KeyCode.RightShift;
+                case "left alt": case "alt": return KeyCode.LeftAlt;
+                case "up": return KeyCode.UpArrow;
+                case "down": return KeyCode.DownArrow;
+                case "left": return KeyCode.LeftArrow;
+                case "right": return KeyCode.RightArrow;
+                case "=": case "equals": return KeyCode.Equals;
+                case "-": case "minus": return KeyCode.Minus;
+            }
+            if (Enum.TryParse<KeyCode>(name.Replace(" ", ""), true, out var k)) return k;
+            throw new ArgumentException($"Input Key named: {name} is unknown");
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+        Exclaim = 33, DoubleQuote = 34, Hash = 35, Dollar = 36, Percent = 37, Ampersand = 38, Quote = 39,
+        LeftParen = 40, RightParen = 41, Asterisk = 42, Plus = 43, Comma = 44, Minus = 45, Period = 46, Slash = 47,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        Colon = 58, Semicolon = 59, Less = 60, Equals = 61, Greater = 62, Question = 63, At = 64,
+        LeftBracket = 91, Backslash = 92, RightBracket = 93, Caret = 94, Underscore = 95, BackQuote = 96,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadPeriod = 266, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, RightCommand, LeftCommand,
+        Mouse0 = 323, Mouse1, Mouse2,
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+    }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+        public static bool fullScreen { get; set; }
+        public static float dpi => 96;
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+    }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => Host.Platform;
+        public static string version => Host.Version;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
+        public static string productName => "Companion";
+        public static string companyName => "Companion";
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", companyName, productName);
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+        public static string dataPath => AppContext.BaseDirectory;
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static int targetFrameRate { get; set; } = -1;
+        public static void OpenURL(string url) => Host.Print("OpenURL: " + url);
+        public static void Quit() { Host.Print("Application.Quit"); Host.Quit(); }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Host.Print(message?.ToString() ?? "Null");
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogWarning(object message) => Host.Print("Warning: " + message);
+        public static void LogError(object message) => Host.Print("Error: " + message);
+        public static void LogException(Exception e) => Host.Print("Exception: " + e);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+    }
+
+    /// <summary>Kept in a file under persistentDataPath, one key a line.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values != null) return values;
+                values = new Dictionary<string, string>();
+                if (File.Exists(FilePath))
+                    foreach (var line in File.ReadAllLines(FilePath))
+                    {
+                        int i = line.IndexOf('\t');
+                        if (i > 0) values[Uri.UnescapeDataString(line[..i])] = Uri.UnescapeDataString(line[(i + 1)..]);
+                    }
+                return values;
+            }
+        }
+        internal static void Reload() => values = null;
+        public static void Save() => File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static string GetString(string key, string def = "") => Values.TryGetValue(key, out var v) ? v : def;
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : def;
+        public static void SetInt(string key, int value) => SetString(key, value.ToString());
+        public static float GetFloat(string key, float def = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : def;
+        public static void SetFloat(string key, float value) => SetString(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed;
+        internal int scene = -1;
+        internal virtual void Step()
+        {
+            if (progress < 0.9f) { progress = 0.9f; return; }
+            if (!allowSceneActivation) return;
+            Host.loads.Remove(this);
+            Host.LoadNow(scene);
+            progress = 1; isDone = true;
+            completed?.Invoke(this);
+        }
+        internal void Finish() { progress = 1; isDone = true; completed?.Invoke(this); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public int buildIndex { get; internal set; }
+        public string name => "Scene" + buildIndex;
+        public bool isLoaded => true;
+    }
+    public enum LoadSceneMode { Single, Additive }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene };
+        public static void LoadScene(int index) => LoadSceneAsync(index);
+        public static void LoadScene(int index, LoadSceneMode mode) => LoadSceneAsync(index);
+        public static AsyncOperation LoadSceneAsync(int index)
+        {
+            var op = new AsyncOperation { scene = index };
+            Host.loads.Add(op);
+            return op;
+        }
+        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) => LoadSceneAsync(index);
+    }
+}

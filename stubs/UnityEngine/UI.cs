@@ -1,0 +1,189 @@
+// Stand-in for UnityEngine.UI and UnityEngine.EventSystems: the state of the widgets the scripts use (no layout, no drawing).
+// "Pointer over UI" is what the host says it is.
+using System;
+using System.Collections.Generic;
+using StandIn;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class BaseEventData { public BaseEventData(EventSystem es) { } }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public PointerEventData(EventSystem es) : base(es) { }
+    }
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public Vector2 screenPosition;
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        static readonly List<EventSystem> systems = new();
+        public static EventSystem current
+        {
+            get { systems.RemoveAll(s => s == null); foreach (var s in systems) if (s.isActiveAndEnabled) return s; return null; }
+        }
+        public GameObject currentSelectedGameObject { get; private set; }
+        void OnEnable() => systems.Add(this);
+        void OnDisable() => systems.Remove(this);
+        public bool IsPointerOverGameObject() => Host.PointerOverUI;
+        public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
+        public void RaycastAll(PointerEventData data, List<RaycastResult> results)
+        {
+            results.Clear();
+            if (Host.PointerOverUI) results.Add(new RaycastResult { gameObject = gameObject, screenPosition = data.position });
+        }
+        public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        public RectTransform rectTransform => (RectTransform)transform;
+        public Material material { get; set; }
+    }
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Sprite sprite { get; set; }
+        public Sprite overrideSprite { get => sprite; set => sprite = value; }
+        public bool preserveAspect { get; set; }
+        public float fillAmount { get; set; } = 1;
+        public Type type { get; set; }
+        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
+        public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height); }
+    }
+    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
+    public class Text : MaskableGraphic { public string text { get; set; } = ""; }
+
+    public struct ColorBlock
+    {
+        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
+        public float colorMultiplier, fadeDuration;
+        public static ColorBlock defaultColorBlock => new ColorBlock
+        {
+            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
+            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1, fadeDuration = 0.1f,
+        };
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+        public Graphic targetGraphic { get; set; }
+        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
+        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
+        public bool IsInteractable() => interactable;
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        bool on;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public ToggleGroup group { get; set; }
+        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+        public void SetIsOnWithoutNotify(bool value) => on = value;
+    }
+    public class ToggleGroup : UIBehaviour { }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float v;
+        public float minValue { get; set; } = 0;
+        public float maxValue { get; set; } = 1;
+        public bool wholeNumbers { get; set; }
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float value { get => v; set { float n = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); if (n == v) return; v = n; onValueChanged.Invoke(n); } }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        [Serializable] public class ScrollEvent : UnityEvent<float> { }
+        float v;
+        public float size { get; set; } = 0.2f;
+        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+        public float value { get => v; set { float n = Mathf.Clamp01(value); if (n == v) return; v = n; onValueChanged.Invoke(n); } }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content { get; set; }
+        public RectTransform viewport { get; set; }
+        public bool horizontal { get; set; } = true;
+        public bool vertical { get; set; } = true;
+        public float verticalNormalizedPosition { get; set; } = 1;
+        public float horizontalNormalizedPosition { get; set; }
+        public Vector2 normalizedPosition { get; set; }
+        public Scrollbar verticalScrollbar { get; set; }
+        public Scrollbar horizontalScrollbar { get; set; }
+        public void StopMovement() { }
+    }
+
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        public RectOffset padding { get; set; } = new RectOffset();
+        public TextAnchor childAlignment { get; set; }
+    }
+    public class RectOffset { public int left, right, top, bottom; }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
+        public enum Axis { Horizontal, Vertical }
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+        public Vector2 spacing { get; set; }
+        public Constraint constraint { get; set; }
+        public int constraintCount { get; set; } = 2;
+        public Corner startCorner { get; set; }
+        public Axis startAxis { get; set; }
+    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class ContentSizeFitter : UIBehaviour { }
+    public class LayoutElement : UIBehaviour { public float preferredWidth { get; set; } public float preferredHeight { get; set; } }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+        public ScaleMode uiScaleMode { get; set; }
+        public ScreenMatchMode screenMatchMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+        public float matchWidthOrHeight { get; set; }
+        public float scaleFactor { get; set; } = 1;
+    }
+    public class Canvas : Behaviour { public float scaleFactor { get; set; } = 1; public int sortingOrder { get; set; } }
+    public class Mask : UIBehaviour { }
+    public class RectMask2D : UIBehaviour { }
+}
