@@ -33,7 +33,7 @@ public class PlannerSlot : MonoBehaviour
         btn.onClick.AddListener(LoadThis);
         deletebtn.onClick.AddListener(DeleteWorld);
 
-        string backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/PW Tools Data");
+        string backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data");
 
         //Android
         if (Application.platform == RuntimePlatform.Android)
@@ -74,7 +74,7 @@ public class PlannerSlot : MonoBehaviour
                 tex.LoadImage(imageData);
                 tex.filterMode = FilterMode.Point;
 
-                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/PW Tools Data/Temp");
+                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/Temp");
 
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
@@ -117,7 +117,7 @@ public class PlannerSlot : MonoBehaviour
             }
             catch
             {
-                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/PW Tools Data/Temp");
+                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/Temp");
 
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
@@ -203,7 +203,7 @@ public class PlannerSlot : MonoBehaviour
         noBtn.onClick.RemoveAllListeners();
 
 
-        string backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/PW Tools Data/temp");
+        string backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/temp");
 
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -223,7 +223,7 @@ public class PlannerSlot : MonoBehaviour
             System.IO.File.Delete(backupDirectory);
         }
 
-        string backupDirectory1 = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/PW Tools Data");
+        string backupDirectory1 = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data");
 
         if (Application.platform == RuntimePlatform.Android)
         {

@@ -26,6 +26,7 @@ public class PurchaseFulfillment : MonoBehaviour
 
     private void Awake()
     {
+        ShowRedeem();
     }
 
     private void Start()

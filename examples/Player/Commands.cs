@@ -78,7 +78,7 @@ namespace Player
         public static void Click(string name)
         {
             name = Unquote(name);
-            foreach (var go in Host.AllNamed(name).Where(g => g.activeInHierarchy))
+            foreach (var go in Named(name).Where(g => g.activeInHierarchy))
             {
                 var b = go.GetComponent<Button>();
                 if (b != null && b.isActiveAndEnabled && b.interactable) { b.onClick.Invoke(); return; }
@@ -86,6 +86,18 @@ namespace Player
                 if (t != null && t.isActiveAndEnabled && t.interactable) { t.isOn = !t.isOn; return; }
             }
             throw new InvalidOperationException($"no active, interactable button or toggle named '{name}'");
+        }
+
+        /// <summary>Objects named NAME; "A/NAME" takes only those with an ancestor named A (one of many slots made from a prefab).</summary>
+        static IEnumerable<GameObject> Named(string path)
+        {
+            string[] parts = path.Split('/');
+            return Host.AllNamed(parts[^1]).Where(g =>
+            {
+                int i = parts.Length - 2;
+                for (var t = g.transform.parent; t != null && i >= 0; t = t.parent) if (t.name == parts[i]) i--;
+                return i < 0;
+            });
         }
 
         public static TMP_InputField Input(string name)

@@ -25,10 +25,15 @@ namespace UnityEngine.Events
             {
                 if (p.target == null) continue;
                 var args = p.args.Length > 0 ? p.args : eventArgs;
-                MethodInfo m = null;
-                for (var t = p.target.GetType(); t != null && m == null; t = t.BaseType)
-                    foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (c.Name == p.method && c.GetParameters().Length == args.Length) { m = c; break; }
+                MethodInfo Find(int count)
+                {
+                    for (var t = p.target.GetType(); t != null; t = t.BaseType)
+                        foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (c.Name == p.method && c.GetParameters().Length == count) return c;
+                    return null;
+                }
+                MethodInfo m = Find(args.Length);
+                if (m == null && p.args.Length == 0 && (m = Find(0)) != null) args = p.args; // a method without parameters, as the inspector allows
                 if (m == null) throw new MissingMethodException(p.target.GetType().Name, p.method);
                 try { m.Invoke(p.target, args); }
                 catch (TargetInvocationException e) { StandIn.Host.ExceptionHandler(e.InnerException); }
