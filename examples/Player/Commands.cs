@@ -48,9 +48,10 @@ namespace Player
                 }
                 case "enter": Input(rest).HostEndEdit(); Host.Frame(); break;
                 case "key": { var k = KeyNames.Parse(rest); Host.Press(k); Host.Frame(); Host.Release(k); break; }
-                case "hold": Host.Press(KeyNames.Parse(rest)); Host.Frame(); break;
-                case "release": Host.Release(KeyNames.Parse(rest)); Host.Frame(); break;
+                case "hold": Hold(rest, true); Host.Frame(); break;
+                case "release": Hold(rest, false); Host.Frame(); break;
                 case "cell": Cell(rest); break;
+                case "scroll": Scroll(rest); break;
                 case "ui": Host.PointerOverUI = rest == "on"; Host.Frame(); break;
                 case "frames": Host.Frames(int.Parse(rest)); break;
                 case "wait": Host.Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
@@ -100,12 +101,33 @@ namespace Player
         {
             string[] a = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             var world = new Vector3(float.Parse(a[0], CultureInfo.InvariantCulture), float.Parse(a[1], CultureInfo.InvariantCulture));
-            int button = a.Length > 2 ? a[2] switch { "right" => 1, "middle" => 2, _ => 0 } : 0;
+            int button = a.Length > 2 ? a[2] switch { "right" => 1, "middle" => 2, "none" => -1, _ => 0 } : 0;
             var cam = Camera.main ?? throw new InvalidOperationException("no main camera");
             Host.MousePosition = cam.WorldToScreenPoint(world);
-            Host.PressMouse(button);
+            if (button >= 0) Host.PressMouse(button);
             Host.Frame();
-            Host.ReleaseMouse(button);
+            if (button >= 0) Host.ReleaseMouse(button);
+        }
+
+        /// <summary>A key, or a mouse button (mouse0..mouse2), pressed or released.</summary>
+        static void Hold(string name, bool press)
+        {
+            var k = KeyNames.Parse(name);
+            int b = k - KeyCode.Mouse0;
+            if (b >= 0 && b <= 2) { if (press) Host.PressMouse(b); else Host.ReleaseMouse(b); }
+            else if (press) Host.Press(k);
+            else Host.Release(k);
+        }
+
+        /// <summary>The wheel turned by DY for one frame, with the input axis AXIS (if named) at 1 meanwhile.</summary>
+        static void Scroll(string args)
+        {
+            string[] a = args.Split(' ', 2);
+            string axis = a.Length > 1 ? Unquote(a[1]) : null;
+            if (axis != null) Host.Axes[axis] = 1;
+            Host.ScrollDelta = new Vector2(0, float.Parse(a[0], CultureInfo.InvariantCulture));
+            Host.Frame();
+            if (axis != null) Host.Axes.Remove(axis);
         }
 
         void Show(string name)

@@ -50,6 +50,11 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
 }
 
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+}
+
 namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
@@ -183,7 +188,21 @@ namespace UnityEngine.UI
         public float matchWidthOrHeight { get; set; }
         public float scaleFactor { get; set; } = 1;
     }
-    public class Canvas : Behaviour { public float scaleFactor { get; set; } = 1; public int sortingOrder { get; set; } }
+    public class Canvas : Behaviour
+    {
+        public float scaleFactor { get; set; } = 1; public int sortingOrder { get; set; }
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        // Screen Space - Camera: the canvas covers the camera's view, one unit a screen pixel, kept up to date before each render.
+        void OnEnable() => LateUpdate();
+        void LateUpdate()
+        {
+            if (renderMode != RenderMode.ScreenSpaceCamera || worldCamera == null) return;
+            transform.position = worldCamera.transform.position + new Vector3(0, 0, 100);
+            transform.localScale = Vector3.one * (2 * worldCamera.orthographicSize / worldCamera.pixelHeight);
+            ((RectTransform)transform).sizeDelta = new Vector2(worldCamera.pixelWidth, worldCamera.pixelHeight);
+        }
+    }
     public class Mask : UIBehaviour { }
     public class RectMask2D : UIBehaviour { }
 }
