@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ActionTracker
 {
-    public const int Capacity = 10000;
+    public const int Capacity = 1;
 
     public List<Action> Actions = new List<Action>();
 

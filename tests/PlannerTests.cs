@@ -1,0 +1,185 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class PlannerTests : TestHost
+    {
+        BuildSystem Build => Find<BuildSystem>("Block Placement");
+        static Items Item(string name, ItemType type)
+        {
+            var i = ScriptableObject.CreateInstance<Items>();
+            i.name = name; i.type = type; i.ZIndex = 4;
+            i.sprite = Resources.Load<Sprite>("Planner/" + type + "/" + name);
+            return i;
+        }
+        void Select(string name, ItemType type) => Build.item = Item(name, type);
+        string Placed() => string.Join(" ", Find("Block Placement").transform.Cast<Transform>().Select(t => $"{t.name}@{t.position.x},{t.position.y}").OrderBy(s => s));
+        void Undo() => Run("hold left ctrl", "key z", "release left ctrl");
+        Camera Cam => Camera.main;
+        static string At(Vector3 v) => $"{v.x:0.###},{v.y:0.###}";
+
+        [Fact]
+        public void PlaceAndRemove()
+        {
+            Start(1);
+            Run("cell 0 0");
+            var block = Find("Block Placement").transform.GetChild(0).gameObject;
+            Assert.Equal(("Soil Block", 8, (Vector3)Vector2.zero), (block.name, block.layer, block.transform.position));
+            Assert.NotNull(block.GetComponent<BoxCollider2D>());
+            Assert.NotSame(Build.item, block.GetComponent<BlockSystem>().item);
+            Assert.Equal("40, 30", Find<TMPro.TMP_Text>("Coordinates").text);
+            Run("cell 0 0", "cell 0 -29");
+            Assert.Equal(new Color(1, 0, 0, 0.5f), Find<SpriteRenderer>("Current Block Template").color);
+            Run("cell 45 0");
+            Assert.Equal("Soil Block@0,0", Placed());
+            Assert.Equal("40, 1", Find<TMPro.TMP_Text>("Coordinates").text);
+            Select("Oil Lantern", ItemType.Props);
+            Run("cell 0 0 middle");
+            Assert.Equal("Soil Block", Build.item.name);
+            Run("cell 0 0 right");
+            Assert.Equal("", Placed());
+        }
+
+        [Fact]
+        public void BlockLooks()
+        {
+            Start(1);
+            Run("cell 0 0", "frames 1");
+            var soil = Find<SpriteRenderer>("Soil Block");
+            Assert.Equal("Soil Block alt", soil.sprite.name);
+            Run("cell 0 1", "frames 1");
+            Assert.Equal("Soil Block", soil.sprite.name);
+            Select("Artificial Sun", ItemType.Specials);
+            Run("cell 3 0");
+            Select("Oil Lantern", ItemType.Props);
+            Run("cell 5 0");
+            Select("Portal", ItemType.Specials);
+            Run("cell 7 0", "frames 1");
+            Assert.Equal(new Vector3(3, 0), Find("Sun Glow").transform.position);
+            Assert.Equal(new Vector3(5, 0.2f), Find("Lantern Glow").transform.position);
+            var portal = Find<SpriteRenderer>("Portal");
+            var frames = Enumerable.Range(0, 4).Select(_ => { var n = portal.sprite.name; Run("wait 0.1"); return n; });
+            Assert.Equal(new[] { "Portal 0", "Portal 1", "Portal 2", "Portal 0" }, frames.ToArray());
+        }
+
+        [Fact]
+        public void UndoAndRedo()
+        {
+            Start(1);
+            Run("cell 0 0", "cell 1 0", "cell 0 0 right");
+            Undo();
+            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+            Undo();
+            Assert.Equal("Soil Block@0,0", Placed());
+            Run("hold left ctrl", "key y", "release left ctrl");
+            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+            Run("cell 2 0", "hold left ctrl", "key y", "release left ctrl");
+            Assert.Equal("Soil Block@0,0 Soil Block@1,0 Soil Block@2,0", Placed());
+        }
+
+        [Fact]
+        public void UndoKeepsTenSteps()
+        {
+            Start(1);
+            for (int x = 0; x < 12; x++) Run($"cell {x} 0");
+            for (int i = 0; i < 12; i++) Undo();
+            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+        }
+
+        [Fact]
+        public void BrushReplacesArea()
+        {
+            Start(1);
+            Run("cell 1 1");
+            Select("Oil Lantern", ItemType.Props);
+            Run("cell 2 2");
+            Select("Stone Block", ItemType.Blocks);
+            Run("click \"Brush Button\"");
+            Assert.True(Find("Brush Settings").activeSelf);
+            Run("cell 1 1", "cell 3 2", "click Filled", "click Accept");
+            Assert.False(Find<Brush>("Brush").brush);
+            Assert.False(Find("Brush Settings").activeSelf);
+            Assert.Equal("Oil Lantern@2,2 Stone Block@1,1 Stone Block@1,2 Stone Block@2,1 Stone Block@2,2 Stone Block@3,1 Stone Block@3,2", Placed());
+            Undo();
+            Assert.Equal("Oil Lantern@2,2 Soil Block@1,1", Placed());
+        }
+
+        [Theory]
+        [InlineData("Outline", 1, "1,1 1,2 1,3 1,4 2,1 2,4 3,1 3,4 4,1 4,4 5,1 5,2 5,3 5,4")]
+        [InlineData("Filled", 1, "1,1 1,2 1,3 1,4 2,1 2,2 2,3 2,4 3,1 3,2 3,3 3,4 4,1 4,2 4,3 4,4 5,1 5,2 5,3 5,4")]
+        [InlineData("Checkered Outline", 1, "1,1 1,2 2,4 3,1 4,4 5,1 5,2")]
+        [InlineData("Checkered Outline", 2, "1,3 1,4 2,1 3,4 4,1 5,3 5,4")]
+        [InlineData("Checkered Fill", 1, "1,1 1,3 2,2 2,4 3,1 3,3 4,2 4,4 5,1 5,3")]
+        [InlineData("Checkered Fill", 2, "1,2 1,4 2,1 2,3 3,2 3,4 4,1 4,3 5,2 5,4")]
+        [InlineData("Lines", 1, "1,1 1,2 1,3 1,4 3,1 3,2 3,3 3,4 5,1 5,2 5,3 5,4")]
+        [InlineData("Lines", 2, "1,2 1,4 2,2 2,4 3,2 3,4 4,2 4,4 5,2 5,4")]
+        [InlineData("Triangle", 1, "1,1 2,1 2,2 2,3 3,1 3,2 3,3 3,4 4,1 4,2 4,3 5,1")]
+        [InlineData("Triangle", 2, "1,1 2,1 2,2 2,3 3,1 3,4 4,1 4,2 4,3 5,1")]
+        [InlineData("Inverted Triangle", 1, "1,4 2,2 2,3 2,4 3,1 3,2 3,3 3,4 4,2 4,3 4,4 5,4")]
+        [InlineData("Inverted Triangle", 2, "1,4 2,2 2,3 2,4 3,1 3,4 4,2 4,3 4,4 5,4")]
+        [InlineData("Diamond", 1, "1,2 2,1 2,2 2,3 2,4 3,1 3,2 3,3 3,4 4,1 4,2 4,3 4,4 5,2")]
+        [InlineData("Diamond", 2, "1,2 2,1 2,2 2,3 2,4 3,1 3,4 4,1 4,2 4,3 4,4 5,2")]
+        public void BrushShapeCells(string shape, int clicks, string cells)
+        {
+            Start(1);
+            Run("click \"Brush Button\"", "cell 1 1", "cell 5 4");
+            for (int i = 0; i < clicks; i++) Run($"click \"{shape}\"");
+            var temps = Find("Brush").GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Temp")).Select(t => $"{t.position.x},{t.position.y}");
+            Assert.Equal(cells, string.Join(" ", temps.OrderBy(s => s)));
+        }
+
+        [Theory]
+        [InlineData("Soil Block", ItemType.Blocks, "Oil Lantern", ItemType.Props, true)]
+        [InlineData("Oil Lantern", ItemType.Props, "Soil Block", ItemType.Blocks, true)]
+        [InlineData("Wire", ItemType.Wires, "Gold Wire", ItemType.Wires, true)]
+        [InlineData("Soil Background", ItemType.Backgrounds, "Soil Block", ItemType.Blocks, false)]
+        public void RemoveByLayer(string selected, ItemType selType, string placed, ItemType placedType, bool removed)
+        {
+            Start(1);
+            Select(placed, placedType);
+            Run("cell 0 0");
+            Select(selected, selType);
+            Run("cell 0 0 right", "cell 0 -29 right");
+            Assert.Equal(removed ? "" : placed + "@0,0", Placed());
+            Assert.Equal(240, Find("Base").transform.childCount);
+        }
+
+        [Theory]
+        [InlineData(-39, -26, true)]
+        [InlineData(40, 30, true)]
+        [InlineData(-40, 0, false)]
+        [InlineData(41, 0, false)]
+        [InlineData(0, 31, false)]
+        [InlineData(0, -30, false)]
+        public void GridBounds(int x, int y, bool placed)
+        {
+            Start(1);
+            var label = Find<TMPro.TMP_Text>("Coordinates");
+            string before = label.text;
+            Run($"cell {x} {y}");
+            Assert.Equal(placed ? $"Soil Block@{x},{y}" : "", Placed());
+            Assert.Equal(placed ? $"{x + 40}, {y + 30}" : before, label.text);
+        }
+
+        [Fact]
+        public void CameraZoomAndPan()
+        {
+            Start(1);
+            Run("cell 0 0 none", "hold space", "cell 3 2 none", "release space");
+            Assert.Equal("-2.5,-1.5", At(Cam.transform.position));
+            Run("click Move", "cell 0 0 none", "hold mouse0", "cell 0 3 none", "release mouse0", "click Move");
+            Assert.Equal("-2.5,-4.5", At(Cam.transform.position));
+            Assert.Equal("", Placed());
+            Run("hold left", "frames 100", "release left", "hold down", "frames 100", "release down");
+            Assert.Equal("-39.5,-29.5", At(Cam.ViewportToWorldPoint(Vector3.zero)));
+            Run("hold =", "frames 3", "release =");
+            Assert.Equal(1080 / 128f, Cam.orthographicSize);
+            Run("hold -", "frames 20", "release -");
+            Assert.Equal((30f, "0.5,0.5"), (Cam.orthographicSize, At(Cam.transform.position)));
+            Run("scroll 1 \"Scroll Zoom\"");
+            Assert.Equal(28, Cam.orthographicSize);
+        }
+    }
+}
