@@ -13,7 +13,7 @@ namespace Player
             Directory.CreateDirectory(Path.Combine(home, "Documents"));
             Directory.CreateDirectory(Path.Combine(home, "Pictures"));
             var commands = new Commands(Console.Out);
-            commands.Start();
+            commands.Start(args.Length > 0 ? int.Parse(args[0]) : 0);
             Console.WriteLine("Ready. Commands: click, type, enter, key, hold, release, cell, ui, frames, wait, show, quit.");
             string line;
             while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
