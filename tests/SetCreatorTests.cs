@@ -1,0 +1,147 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using StandIn;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class SetCreatorTests : TestHost
+    {
+        static bool On(string name) => Find(name).activeInHierarchy;
+
+        [Theory]
+        [InlineData("Male", "maleHead", "femaleHead")]
+        [InlineData("Female", "femaleHead", "maleHead")]
+        public void PickingABodyShowsTheEquipScreenWithThatBody(string button, string shown, string hidden)
+        {
+            Start(2);
+            Run($"click {button}", "click \"Shirts Tab\"", "click \"Plain Tee\"");
+            Assert.False(On("Start Screen"));
+            Assert.True(On("Equip") && On(shown));
+            Assert.False(On(hidden));
+            Assert.Equal(button == "Female", On("shirt_tee_fIdle"));
+        }
+
+        [Fact]
+        public void CategoriesSwitchGridsAndSlotsEquipTakeOffReplaceBreakAndClear()
+        {
+            Start(2);
+            Run("click Male", "click \"Weapons Tab\"");
+            Assert.True(On("Weapons"));
+            Assert.False(On("Hats"));
+            Assert.Equal(new[] { "Laser Gun", "Wooden Sword" }, Find("Weapons").transform.Cast<Transform>().Select(t => t.name));
+            Run("click \"Laser Gun\"", "click \"Shirts Tab\"", "click \"Electric Shirt\"");
+            Assert.True(On("shirt_electric") && On("specialBase") && On("weapon_laser_epwr") && On("maleTopArmShoot"));
+            Assert.False(On("maleTorso") || On("normalBase") || On("weapon_laser"));
+            Run("click \"Electric Shirt\"", "click \"Plain Tee\"");
+            Assert.True(On("shirt_tee") && On("maleTorso") && On("normalBase") && On("weapon_laser"));
+            Assert.False(On("shirt_electric"));
+
+            Run("click Break", "click \"Hats Tab\"", "click \"Top Hat\"", "click \"Party Hat\"");
+            Assert.True(On("Break Text") && On("hat_top") && On("hat_party"));
+            Run("click Clear", "click No");
+            Assert.False(On("Clear Prompt"));
+            Run("click Clear", "click Yes", "frames 2");
+            Assert.True(On("Start Screen"));
+            Assert.False(Find("hat_top").activeSelf || Find("Break Text").activeSelf);
+        }
+
+        [Fact]
+        public void SearchListsTenNamesAndClickingOneEquipsIt()
+        {
+            Start(2);
+            Run("click Male", "type Search lazer");
+            Assert.Equal(10, Find("Search Results").transform.childCount);
+            Run("click \"Laser Gun\"");
+            Assert.True(On("weapon_laser"));
+            Assert.Equal("", Find<TMP_InputField>("Search").text);
+            Assert.False(On("Search Results"));
+            Assert.Equal(0, Find("Search Results").transform.childCount);
+        }
+
+        [Fact]
+        public void ColourRenderStatsCopyAndBack()
+        {
+            Start(2);
+            Run("click Male", "type Colour #ff8800", "enter Colour");
+            Assert.Equal("#FF8800", Find<TMP_Text>("Placeholder").text);
+
+            Run("click Render");
+            string dir = Path.Combine(Pictures, "PWToolsScreenshots");
+            Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(dir).Select(f => new FileInfo(f).Length).FirstOrDefault() == 17 + 2880 * 2160 * 3, 10000));
+            string file = Directory.GetFiles(dir).Single();
+            Assert.Matches(@"/Player_\d{8}_\d{6}\.ppm$", file);
+            Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Notice(Clone)").text);
+            Assert.Equal(0xFF, File.ReadAllBytes(file)[17]);
+
+            Run("click Info");
+            Assert.Equal("Equip some items first before using this.", Find<TMP_Text>("Stats Text").text);
+            Assert.False(Find<Button>("Copy").interactable);
+            Run("click Exit", "click \"Top Hat\"", "click \"Shirts Tab\"", "click \"Plain Tee\"", "click Info", "click Copy");
+            Assert.Equal(" • Top Hat\n • Plain Tee", Host.ClipBoard);
+            Assert.True(On("Copied"));
+
+            Run("click Back");
+            Assert.True(On("Loading"));
+            Run("frames 2");
+            Assert.Equal(0, Host.ActiveScene);
+        }
+
+        [Theory]
+        [InlineData("Hats Tab", "Top Hat", "hat_top", "Party Hat", "hat_party")]
+        [InlineData("Weapons Tab", "Laser Gun", "weapon_laser", "Wooden Sword", "weapon_sword")]
+        [InlineData("Shirts Tab", "Plain Tee", "shirt_tee", "Electric Shirt", "shirt_electric")]
+        public void AnotherItemOfTheSameSlotReplacesTheFirst(string tab, string first, string firstObj, string second, string secondObj)
+        {
+            Start(2);
+            Run("click Male", $"click \"{tab}\"", $"click \"{first}\"", $"click \"{second}\"");
+            Assert.False(On(firstObj));
+            Assert.True(On(secondObj));
+        }
+
+        [Theory]
+        [InlineData("Masks Tab", "Knight Helmet", "mask_knight", "maleHead")]
+        [InlineData("Weapons Tab", "Laser Gun", "weapon_laser", "maleTopArm")]
+        [InlineData("Shirts Tab", "Electric Shirt", "shirt_electric", "maleTorso")]
+        public void ClickingAWornItemTakesItOffAndGivesBackTheBodyPart(string tab, string item, string obj, string part)
+        {
+            Start(2);
+            Run("click Male", $"click \"{tab}\"", $"click \"{item}\"");
+            Assert.True(On(obj));
+            Assert.False(On(part));
+            Run($"click \"{item}\"");
+            Assert.False(On(obj));
+            Assert.True(On(part));
+        }
+
+        [Theory]
+        [InlineData("00ff00", "#00FF00")]
+        [InlineData("#abc", "#AABBCC")]
+        [InlineData("navy", "#000080")]
+        [InlineData("nonsense", "#FFFFFF")]
+        [InlineData("#12345", "#FFFFFF")]
+        public void ATypedColourBecomesTheBackground(string typed, string hex)
+        {
+            Start(2);
+            Run("click Male", $"type Colour {typed}", "enter Colour");
+            Assert.Equal(hex, "#" + ColorUtility.ToHtmlStringRGB(Camera.main.backgroundColor));
+            Assert.Equal(hex, Find<TMP_Text>("Placeholder").text);
+        }
+
+        [Fact]
+        public void SearchRanksBySimilarityIgnoringCase()
+        {
+            Start(2);
+            Run("click Male", "type Search PARTY HAT");
+            var names = Find("Search Results").transform.Cast<Transform>().Select(t => t.name).ToList();
+            Assert.Equal(10, names.Count);
+            Assert.Equal(new[] { "Top Hat", "Cowboy Hat", "Party Hat" }, names.TakeLast(3));
+            Assert.DoesNotContain("Wooden Sword", names);
+            Assert.DoesNotContain("Sneakers", names);
+        }
+    }
+}
