@@ -167,17 +167,17 @@ namespace Player
         void Report()
         {
             var now = Snapshot();
+            bool Was(GameObject g) => g is not null && before.TryGetValue(g, out var o) && o.Item1;
+            bool Is(GameObject g) => g is not null && now.TryGetValue(g, out var n) && n.Item1;
+            static GameObject Parent(GameObject g) => g.transform.parent is { } p ? p.gameObject : null;
             var shown = new List<string>(); var hidden = new List<string>();
-            foreach (var (g, (active, text)) in now)
+            foreach (var g in before.Keys.Union(now.Keys).OrderBy(g => g.GetInstanceID()))
             {
-                before.TryGetValue(g, out var old);
-                bool existed = before.ContainsKey(g);
-                if (active && (!existed || !old.active) && g.transform.parent?.gameObject is var p && (p == null || !now[p].Item1 || before.ContainsKey(p) && before[p].active)) shown.Add(g.name);
-                if (!active && existed && old.active && (g.transform.parent == null || now[g.transform.parent.gameObject].Item1)) hidden.Add(g.name);
-                if (active && text != null && text.Length > 0 && (!existed || old.text != text)) output.WriteLine($"  {g.name}: {text}");
+                // Only the topmost object that changed is named: its children changed with it.
+                if (Is(g) && !Was(g) && (Parent(g) is null || Was(Parent(g)))) shown.Add(g.name);
+                if (Was(g) && !Is(g) && (Parent(g) is null || Is(Parent(g)))) hidden.Add(g.name + (now.ContainsKey(g) ? "" : " (destroyed)"));
+                if (Is(g) && now[g].Item2 is { Length: > 0 } text && (!before.TryGetValue(g, out var old) || old.Item2 != text)) output.WriteLine($"  {g.name}: {text}");
             }
-            foreach (var (g, (active, _)) in before)
-                if (active && !now.ContainsKey(g) && (g.transform.parent == null || !before.ContainsKey(g.transform.parent.gameObject) || now.ContainsKey(g.transform.parent.gameObject))) hidden.Add(g.name + " (destroyed)");
             if (shown.Count > 0) output.WriteLine("  shown: " + string.Join(", ", shown));
             if (hidden.Count > 0) output.WriteLine("  hidden: " + string.Join(", ", hidden));
         }
