@@ -94,7 +94,8 @@ namespace UnityEngine
         }
         static void Collect<T>(GameObject go, List<T> list, bool includeInactive, bool self)
         {
-            if (!includeInactive && !(self ? go.activeInHierarchy || go.asset : go.activeSelf)) return;
+            // The object called on is always searched; includeInactive decides which children are.
+            if (!includeInactive && !self && !go.activeSelf) return;
             foreach (var c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             foreach (var child in go.transform.children.ToArray()) Collect(child.gameObject, list, includeInactive, false);
         }

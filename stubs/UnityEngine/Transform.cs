@@ -124,8 +124,10 @@ namespace UnityEngine
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
-            var r = rect.rect; var p = (Vector2)rect.position;
-            return screenPoint.x >= p.x + r.xMin && screenPoint.x <= p.x + r.xMax && screenPoint.y >= p.y + r.yMin && screenPoint.y <= p.y + r.yMax;
+            // With a camera (a Screen Space - Camera canvas) the point goes into its world, and the rect takes its world scale.
+            if (cam != null) screenPoint = cam.ScreenToWorldPoint(screenPoint);
+            var r = rect.rect; var p = (Vector2)rect.position; var s = cam != null ? (Vector2)rect.lossyScale : Vector2.one;
+            return screenPoint.x >= p.x + r.xMin * s.x && screenPoint.x <= p.x + r.xMax * s.x && screenPoint.y >= p.y + r.yMin * s.y && screenPoint.y <= p.y + r.yMax * s.y;
         }
     }
 }
