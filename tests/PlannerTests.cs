@@ -47,7 +47,7 @@ namespace Tests
         {
             Start(1);
             Run("cell 0 0", "frames 1");
-            var soil = Find<SpriteRenderer>("Soil Block");
+            var soil = Find("Block Placement").transform.Find("Soil Block").GetComponent<SpriteRenderer>();
             Assert.Equal("Soil Block alt", soil.sprite.name);
             Run("cell 0 1", "frames 1");
             Assert.Equal("Soil Block", soil.sprite.name);
