@@ -21,9 +21,12 @@ public class XMLManager : MonoBehaviour
     private void Awake()
     {
         world = GameObject.Find("World Manager").GetComponent<WorldManager>().world;
+
+        // Loaded in Awake: CustomLogic lists the world's custom blocks in its own Awake.
+        Load();
     }
 
-    private void Start()
+    private void Load()
     {
         string file = DataPath() + "/" + world + Settings.extension;
 

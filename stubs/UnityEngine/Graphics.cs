@@ -109,8 +109,10 @@ namespace UnityEngine
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++)
                 {
-                    Color c = rt != null ? rt.Pixel((int)source.x + x, (int)source.y + y) : Color.black;
-                    SetPixel(destX + x, destY + y, c);
+                    int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
+                    if (dx < 0 || dy < 0 || dx >= width || dy >= height) continue;
+                    pixels[dy * width + dx] = rt == null ? new Color32(0, 0, 0, 255)
+                        : sx < 0 || sy < 0 || sx >= rt.width || sy >= rt.height ? default : rt.pixels[sy * rt.width + sx];
                 }
         }
     }
