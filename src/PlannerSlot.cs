@@ -173,8 +173,8 @@ public class PlannerSlot : MonoBehaviour
 
     private void LoadThis()
     {
-        //Set the world name
-        worldManager.world = transform.parent.name;
+        //Set the world name (on the manager found now: the one found at Start goes away after coming back from the planner)
+        GameObject.Find("World Manager").GetComponent<WorldManager>().world = transform.parent.name;
 
         //Load the world
         menu.LoadPlannerClick();

@@ -180,7 +180,7 @@ public class ToPNG : MonoBehaviour {
                 template.color = new Color(1, 1, 1, 0);
 
             // create screenshot objects if needed
-            if (renderTexture == null) {
+            if (renderTexture == null || rect.width != captureWidth || rect.height != captureHeight) {
                 // creates off-screen render texture that can rendered into
                 rect = new Rect(0, 0, captureWidth, captureHeight);
                 renderTexture = new RenderTexture(captureWidth, captureHeight, 24);
@@ -329,7 +329,7 @@ public class ToPNG : MonoBehaviour {
             template.color = new Color(1, 1, 1, 0);
 
         // create screenshot objects if needed
-        if (renderTexture == null)
+        if (renderTexture == null || rect.width != captureWidthTemp || rect.height != captureHeightTemp)
         {
             // creates off-screen render texture that can rendered into
             rect = new Rect(0, 0, captureWidthTemp, captureHeightTemp);
