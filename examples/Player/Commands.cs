@@ -78,12 +78,15 @@ namespace Player
         public static void Click(string name)
         {
             name = Unquote(name);
-            foreach (var go in Host.AllNamed(name).Where(g => g.activeInHierarchy))
+            int slash = name.LastIndexOf('/'); // PARENT/NAME: the one under PARENT
+            foreach (var go in Host.AllNamed(name[(slash + 1)..]).Where(g => g.activeInHierarchy && (slash < 0 || g.transform.parent?.name == name[..slash])))
             {
                 var b = go.GetComponent<Button>();
                 if (b != null && b.isActiveAndEnabled && b.interactable) { b.onClick.Invoke(); return; }
                 var t = go.GetComponent<Toggle>();
                 if (t != null && t.isActiveAndEnabled && t.interactable) { t.isOn = !t.isOn; return; }
+                var d = go.GetComponent<TMP_Dropdown>();
+                if (d != null && d.isActiveAndEnabled && d.interactable) { d.Show(); return; }
             }
             throw new InvalidOperationException($"no active, interactable button or toggle named '{name}'");
         }

@@ -114,7 +114,7 @@ namespace UnityEngine
             for (var ty = t; ty != typeof(MonoBehaviour) && ty != typeof(Behaviour) && ty != typeof(Component); ty = ty.BaseType)
                 foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.Name.Contains('<')) continue;
+                    if (f.IsNotSerialized || f.IsInitOnly || f.Name.Contains('<') && ty.Assembly != typeof(Object).Assembly) continue;
                     if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null || ty.Namespace != null && ty.Assembly == typeof(Object).Assembly)
                         list.Add(f);
                 }

@@ -97,5 +97,29 @@ namespace TMPro
         public void RefreshShownValue() { if (captionText != null && valueField < options.Count) captionText.text = options[valueField].text; }
         public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); }
         public void ClearOptions() => options.Clear();
+
+        // The list a click opens: a copy of the (inactive) template with one copy of its Toggle item per option, the
+        // current one on; choosing an item sets the value and closes the list.
+        public RectTransform template { get; set; }
+        GameObject list;
+        public void Show()
+        {
+            if (list != null || template == null || !isActiveAndEnabled || !interactable) return;
+            list = Instantiate(template.gameObject, transform);
+            list.name = "Dropdown List";
+            list.SetActive(true);
+            var item = list.GetComponentInChildren<Toggle>(true);
+            for (int i = 0; i < options.Count; i++)
+            {
+                var t = Instantiate(item, item.transform.parent);
+                t.name = "Item " + i + ": " + options[i].text;
+                t.GetComponentInChildren<TMP_Text>(true).text = options[i].text;
+                t.SetIsOnWithoutNotify(i == valueField);
+                int index = i;
+                t.onValueChanged.AddListener(_ => { value = index; Hide(); });
+            }
+            item.gameObject.SetActive(false);
+        }
+        public void Hide() { if (list != null) Destroy(list); list = null; }
     }
 }
