@@ -108,7 +108,7 @@ namespace Tests
             Open();
             Assert.Equal(3, Slots.Length);
             Assert.True(Slots[2].buyBlock.activeSelf);
-            Assert.False(Find("Diamond").activeSelf);
+            Assert.False(Find("Pro Shapes").activeSelf);
         }
 
         [Theory]
@@ -123,7 +123,7 @@ namespace Tests
             Open();
             Assert.Equal(free, Slots.Count(s => s.normalImage.activeSelf));
             Assert.Equal(free + 1, Slots.Length);
-            Assert.Equal(shapes, Find("Diamond").activeSelf);
+            Assert.Equal(shapes, Find("Pro Shapes").activeSelf);
         }
 
         [Fact]

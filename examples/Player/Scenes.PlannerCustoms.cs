@@ -31,9 +31,9 @@ namespace Player
             var thanks = Host.Prefab(new GameObject("Buy Notice", typeof(TextMeshProUGUI)));
             Host.Child<TextMeshProUGUI>(Host.Child(thanks.transform, "Shadow", typeof(Image)).transform, "Shadow Text");
             logic.prefab = thanks;
-            // The drawn brush shapes are for the pro tier.
-            var brush = Host.Named("Brush")?.GetComponent<Brush>();
-            logic.proOnlyShapes = brush == null ? new List<GameObject>() : brush.allBtns.Skip(5).Select(b => b.gameObject).ToList();
+            // The pro tier's extra shapes sit in the brush settings beside the eight shapes every tier has.
+            var settings = Host.Named("Brush Settings")?.transform ?? canvas;
+            logic.proOnlyShapes = new List<GameObject> { Host.Child(settings, "Pro Shapes", typeof(Image)) };
 
             // The slot prefab: its own button selects its block; images, type dropdown, Apply/Remove, ads and buy blockers.
             var slot = new GameObject("Custom Slot", typeof(Image), typeof(Button), typeof(CustomBlocks));

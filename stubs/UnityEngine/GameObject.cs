@@ -94,9 +94,9 @@ namespace UnityEngine
         }
         static void Collect<T>(GameObject go, List<T> list, bool includeInactive, bool self)
         {
+            // The object called on is always searched; includeInactive decides which children are.
             if (!includeInactive && !self && !go.activeSelf) return;
             foreach (var c in go.components) if (c is T t && !c.destroyed) list.Add(t);
-            if (!includeInactive && self && !(go.activeInHierarchy || go.asset)) return; // the object itself is searched even when inactive, as in Unity
             foreach (var child in go.transform.children.ToArray()) Collect(child.gameObject, list, includeInactive, false);
         }
         public T GetComponentInParent<T>()

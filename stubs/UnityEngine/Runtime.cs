@@ -141,7 +141,10 @@ namespace UnityEngine
         {
             get
             {
-                string p = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", companyName, productName);
+                string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                // On Android the scripts take the shared storage as the part before "Android".
+                string p = platform == RuntimePlatform.Android ? Path.Combine(home, "Android", "data", "com." + companyName + "." + productName, "files")
+                    : Path.Combine(home, ".local", "share", companyName, productName);
                 Directory.CreateDirectory(p);
                 return p;
             }
