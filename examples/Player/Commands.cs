@@ -85,6 +85,8 @@ namespace Player
                 if (b != null && b.isActiveAndEnabled && b.interactable) { b.onClick.Invoke(); return; }
                 var t = go.GetComponent<Toggle>();
                 if (t != null && t.isActiveAndEnabled && t.interactable) { t.isOn = !t.isOn; return; }
+                var d = go.GetComponent<TMP_Dropdown>();
+                if (d != null && d.isActiveAndEnabled && d.interactable) { d.Show(); return; }
             }
             throw new InvalidOperationException($"no active, interactable button or toggle named '{name}'");
         }
