@@ -4,7 +4,6 @@ using UnityEngine;
 /// <summary>
 /// The items of one kind that the block menu shows.
 /// </summary>
-[CreateAssetMenu(fileName = "New Inventory", menuName = "Planner/Inventory")]
 public class Inventory : ScriptableObject
 {
     public List<InventorySlot> Container = new List<InventorySlot>();

@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// One planner item: its sprite, its kind and its sorting order. The item's name is the object name.
 /// </summary>
-[CreateAssetMenu(fileName = "New Item", menuName = "Planner/Item")]
 public class Items : ScriptableObject
 {
     public Sprite sprite;

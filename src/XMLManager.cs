@@ -54,13 +54,13 @@ public class XMLManager : MonoBehaviour
         if (data is WorldData)
         {
             worldList = (WorldData)data;
-            Rebuild(worldList);
         }
         else if (data is BlockList)
         {
             worldList.list = ((BlockList)data).list;
-            Rebuild(worldList);
         }
+
+        Rebuild(worldList);
     }
 
     private void Rebuild(WorldData data)
