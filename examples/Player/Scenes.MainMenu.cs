@@ -13,7 +13,7 @@ namespace Player
     {
         static partial void MainMenuPanels()
         {
-            var manager = new GameObject("World Manager", typeof(StartUp), typeof(DDOL), typeof(WorldManager));
+            var manager = WorldManager(typeof(StartUp), typeof(DDOL));
             var canvas = new GameObject("Canvas", typeof(Canvas), typeof(CanvasScaler), typeof(SafeArea), typeof(PanelHandler)).transform;
             var panels = canvas.GetComponent<PanelHandler>();
 

@@ -13,8 +13,7 @@ namespace Player
     {
         static partial void MainMenuPlanners()
         {
-            WorldManagerObject();
-            if (Host.Named("Main Camera") == null) new GameObject("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
+            new GameObject("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
 
             // Screen-space canvas: its centre is the screen's, its children's rects are in pixels.
             var canvas = new GameObject("Menu Canvas", typeof(CanvasScaler)).transform;
@@ -25,15 +24,15 @@ namespace Player
             Host.Set(menu, "canvas", canvas.GetComponent<CanvasScaler>());
             Host.Set(menu, "grid", Host.Child(menu.transform, "Grid", typeof(GridLayoutGroup)));
             Host.Set(menu, "version", Label(menu.transform, "Version", ""));
-            Host.Set(menu, "loading", Hide(Host.Child(menu.transform, "Loading", typeof(Slider))));
+            Host.Set(menu, "loading", Hidden(Host.Child(menu.transform, "Loading", typeof(Slider))));
             Wired(menu.transform, "New", "NewClick");
             Wired(menu.transform, "Set creator", "NewSet");
-            menu.namePrompt = Hide(Host.Child(menu.transform, "Name Prompt", typeof(Image)));
+            menu.namePrompt = Hidden(Host.Child(menu.transform, "Name Prompt", typeof(Image)));
             Label(menu.namePrompt.transform, "Title", "Planner name");
             menu.nameInput = Host.Child<TMP_InputField>(menu.namePrompt.transform, "Name");
             menu.createBtn = Wired(menu.namePrompt.transform, "Create", "SetName");
             menu.cancelBtn = Wired(menu.namePrompt.transform, "Cancel", "CancelName");
-            menu.errorText = Hide(Label(menu.namePrompt.transform, "Error", "Please enter a name").gameObject);
+            menu.errorText = Hidden(Label(menu.namePrompt.transform, "Error", "Please enter a name").gameObject);
             menu.exampleImg = Resources.Load<Texture2D>("Menu/Example");
             menu.exampleImg1 = Resources.Load<Texture2D>("Menu/Example1");
             menu.exampleText = Resources.Load<TextAsset>("Menu/readme");
@@ -46,7 +45,7 @@ namespace Player
             Host.Set(menu, "prefab", slot);
 
             // Delete prompt: closes on a click outside it and its buttons.
-            var prompt = Hide(Host.Child(canvas, "Delete Prompt", typeof(Image), typeof(PromptCheck)));
+            var prompt = Hidden(Host.Child(canvas, "Delete Prompt", typeof(Image), typeof(PromptCheck)));
             ((RectTransform)prompt.transform).sizeDelta = new Vector2(400, 250);
             Label(prompt.transform, "Question", "Delete this planner?");
             var yes = Host.Child<Button>(prompt.transform, "Yes");
@@ -62,7 +61,7 @@ namespace Player
 
             // Update panel.
             var checker = Host.Child<VersionChecker>(canvas, "Version Checker");
-            var update = Hide(Host.Child(checker.transform, "Update Panel", typeof(Image)));
+            var update = Hidden(Host.Child(checker.transform, "Update Panel", typeof(Image)));
             Host.Set(checker, "updatePanel", update);
             Host.Set(checker, "updateText", Label(update.transform, "Update Text", ""));
 
@@ -82,19 +81,12 @@ namespace Player
             Label(Host.Child(thanks.transform, "Shadow", typeof(Image)).transform, "Shadow Text", "");
             Host.Set(purchases, "prefab", thanks);
             Host.Set(purchases, "canvas", canvas);
-            purchases.redeemObj = Hide(Host.Child(purchases.transform, "Redeem Panel", typeof(Image)));
+            purchases.redeemObj = Hidden(Host.Child(purchases.transform, "Redeem Panel", typeof(Image)));
             Label(purchases.redeemObj.transform, "Title", "Redeem a key");
             purchases.input = Host.Child<TMP_InputField>(purchases.redeemObj.transform, "Key");
             purchases.redeem = Host.Child<Button>(purchases.redeemObj.transform, "Redeem");
             purchases.notice = Label(purchases.redeemObj.transform, "Notice", "");
 
-            static GameObject Hide(GameObject go) { go.SetActive(false); return go; }
-            static TMP_Text Label(Transform parent, string name, string text)
-            {
-                var t = Host.Child<TextMeshProUGUI>(parent, name);
-                t.text = text;
-                return t;
-            }
             // A button whose OnClick list (set in the editor) calls a Menu method.
             Button Wired(Transform parent, string name, string method)
             {
@@ -103,9 +95,5 @@ namespace Player
                 return b;
             }
         }
-
-        /// <summary>The "World Manager" (kept across scene loads) that Menu and PlannerSlot find, unless another part made it.</summary>
-        static GameObject WorldManagerObject() =>
-            Host.Named("World Manager") ?? new GameObject("World Manager", typeof(WorldManager), typeof(DDOL));
     }
 }

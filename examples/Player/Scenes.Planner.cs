@@ -23,7 +23,7 @@ namespace Player
         static partial void PlannerCore()
         {
             // Normally kept from the main menu; a planner built on its own gets one.
-            if (Host.Named("World Manager") == null) new GameObject("World Manager", typeof(WorldManager));
+            if (Host.Named("World Manager") == null) WorldManager();
             new GameObject("Save Manager", typeof(XMLManager));
             new GameObject("Safe Area", typeof(SafeArea));
             new GameObject("EventSystem", typeof(EventSystem));

@@ -1,8 +1,7 @@
-// Scene 1, custom blocks part: "Custom Handler" (CustomLogic) and the custom holder that InvDisplay shows for the
-// customs kind, the custom slot prefab, "Prompt Panel" with the remove prompt, and the pro-only brush shapes.
-// Runs after PlannerCore and PlannerBlockMenu, whose objects it uses when they are there.
+// Scene 1, custom blocks part: "Custom Handler" (CustomLogic) with its slots in the block menu's custom holder, the
+// custom slot prefab, "Prompt Panel" with the remove prompt, and the pro-only brush shapes.
+// Runs after PlannerCore and PlannerBlockMenu, whose objects it uses.
 using System.Collections.Generic;
-using System.Linq;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -15,13 +14,10 @@ namespace Player
     {
         static partial void PlannerCustoms()
         {
-            Transform canvas = Host.Named("Canvas")?.transform;
-            GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+            Transform canvas = Host.Named("Canvas").transform;
 
             // The holder the slots go in: the block menu's, which InvDisplay shows for the customs kind.
-            var holder = Host.Named("Custom Holder") ?? Host.Child(canvas, "Custom Holder", typeof(RectTransform));
-            var inv = Host.AllObjects.Select(g => g.GetComponent<InvDisplay>()).FirstOrDefault(c => c != null);
-            if (inv != null) Host.Set(inv, "customHolder", holder);
+            var holder = Host.Named("Custom Holder");
 
             var logic = Host.Child<CustomLogic>(canvas, "Custom Handler");
             logic.manager = Host.Named("Save Manager").GetComponent<XMLManager>();
@@ -32,7 +28,7 @@ namespace Player
             Host.Child<TextMeshProUGUI>(Host.Child(thanks.transform, "Shadow", typeof(Image)).transform, "Shadow Text");
             logic.prefab = thanks;
             // The pro tier's extra shapes sit in the brush settings beside the eight shapes every tier has.
-            var settings = Host.Named("Brush Settings")?.transform ?? canvas;
+            var settings = Host.Named("Brush Settings").transform;
             logic.proOnlyShapes = new List<GameObject> { Host.Child(settings, "Pro Shapes", typeof(Image)) };
 
             // The slot prefab: its own button selects its block; images, type dropdown, Apply/Remove, ads and buy blockers.
@@ -74,7 +70,7 @@ namespace Player
             // The remove prompt that every slot's Remove opens.
             var prompts = Host.Child<PromptStorer>(canvas, "Prompt Panel");
             prompts.removePrompt = Hidden(Host.Child(prompts.transform, "Remove Prompt", typeof(Image)));
-            Host.Child<TextMeshProUGUI>(prompts.removePrompt.transform, "Remove Question").text = "Remove this custom block and every placed one?";
+            Label(prompts.removePrompt.transform, "Remove Question", "Remove this custom block and every placed one?");
             prompts.removeYes = Host.Child<Button>(prompts.removePrompt.transform, "Remove Yes");
             prompts.removeNo = Host.Child<Button>(prompts.removePrompt.transform, "Remove No");
         }

@@ -138,18 +138,12 @@ namespace Player
             set(wd);
             return wd;
         }
-        static GameObject Part(Transform parent, string name)
-        {
-            var go = Host.Child(parent, name, typeof(SpriteRenderer));
-            go.SetActive(false);
-            return go;
-        }
+        static GameObject Part(Transform parent, string name) => Hidden(Host.Child(parent, name, typeof(SpriteRenderer)));
         /// <summary>A hidden panel with an optional line of text.</summary>
         static GameObject Panel(Transform parent, string name, string text)
         {
-            var go = Host.Child(parent, name, typeof(Image));
-            if (text != null) Host.Child<TextMeshProUGUI>(go.transform, name + " Label").text = text;
-            go.SetActive(false);
+            var go = Hidden(Host.Child(parent, name, typeof(Image)));
+            if (text != null) Label(go.transform, name + " Label", text);
             return go;
         }
     }

@@ -1,5 +1,9 @@
 // The scene builders: what Unity's scene files hold, made in code. Each scene is split into parts, one file a part.
+using System;
+using System.Linq;
 using StandIn;
+using TMPro;
+using UnityEngine;
 
 namespace Player
 {
@@ -40,5 +44,15 @@ namespace Player
             SetCreatorScene();
         }
         static partial void SetCreatorScene();
+
+        /// <summary>A new "World Manager" (its WorldManager holds the planner's name) with these components before it.</summary>
+        static GameObject WorldManager(params Type[] more) => new GameObject("World Manager", more.Append(typeof(global::WorldManager)).ToArray());
+        static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+        static TMP_Text Label(Transform parent, string name, string text)
+        {
+            var t = Host.Child<TextMeshProUGUI>(parent, name);
+            t.text = text;
+            return t;
+        }
     }
 }
