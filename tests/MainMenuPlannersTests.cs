@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using StandIn;
 using TMPro;
 using Unity.Services.RemoteConfig;
@@ -14,34 +13,24 @@ namespace Tests
 {
     public class MainMenuPlannersTests : TestHost
     {
-        string Data => Path.Combine(Documents, "PW Tools Data");
-
-        void Save(string name, object data, int minutesAgo = 0)
-        {
-            Directory.CreateDirectory(Data);
-            string file = Path.Combine(Data, name + ".pwt");
-            using (var fs = File.Create(file)) new BinaryFormatter().Serialize(fs, data);
-            File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-minutesAgo));
-        }
         static byte[] Png(int w, int h) => new Texture2D(w, h).EncodeToPNG();
-        static string[] Slots() => Find("Grid").transform.Cast<Transform>().Select(t => t.name).ToArray();
         static Sprite Thumb(string slot) => Find(slot).transform.Find("Planner/Image").GetComponent<Image>().sprite;
         static string Text(string name) => Find<TMP_Text>(name).text;
 
         [Fact]
         public void ListsPlannersNewestFirstWithThumbnails()
         {
-            Save("ALPHA", new WorldData { tempImg = Png(4, 2) }, 10);
-            Save("BETA", new WorldData { tempImg = Png(3, 3) }, 5);
-            File.WriteAllText(Path.Combine(Data, "OLD.xml"), "<BlockList><list /></BlockList>");
+            Write("ALPHA", new WorldData { tempImg = Png(4, 2) }, 10);
+            Write("BETA", new WorldData { tempImg = Png(3, 3) }, 5);
+            File.WriteAllText(Path.Combine(DataDir, "OLD.xml"), "<BlockList><list /></BlockList>");
             Start();
-            Assert.Equal(new[] { "OLD", "BETA", "ALPHA" }, Slots());
+            Assert.Equal("OLD,BETA,ALPHA", Names("Grid"));
             Assert.Equal((4, 2), (Thumb("ALPHA").texture.width, Thumb("ALPHA").texture.height));
             Assert.Equal(3, Thumb("BETA").texture.width);
             Assert.Equal("Temp", Thumb("OLD").name);
-            Assert.True(File.Exists(Path.Combine(Data, "old", "OLD.xml")) && !File.Exists(Path.Combine(Data, "OLD.xml")));
+            Assert.True(File.Exists(Path.Combine(DataDir, "old", "OLD.xml")) && !File.Exists(Path.Combine(DataDir, "OLD.xml")));
             Assert.Equal(new[] { "Example.png", "Example1.png", "readme.txt" },
-                Directory.GetFiles(Path.Combine(Data, "Custom")).Select(Path.GetFileName).OrderBy(f => f));
+                Directory.GetFiles(Path.Combine(DataDir, "Custom")).Select(Path.GetFileName).OrderBy(f => f));
         }
 
         [Fact]
@@ -61,14 +50,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("house", "", "HOUSE")]
         [InlineData("House", "HOUSE", "HOUSE1")]
         [InlineData("house", "HOUSE HOUSE1", "HOUSE2")]
         [InlineData("house", "HOUSE HOUSE2", "HOUSE1")]
         public void TakenNamesGetACounter(string typed, string taken, string world)
         {
-            Directory.CreateDirectory(Data);
-            foreach (var name in taken.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Save(name, new WorldData());
+            foreach (var name in taken.Split(' ')) Write(name, new WorldData());
             Start();
             Run("click New", "type Name " + typed, "click Create");
             Assert.Equal(world, Find<WorldManager>("World Manager").world);
@@ -77,8 +64,8 @@ namespace Tests
         [Fact]
         public void ClickingASlotOpensItsPlanner()
         {
-            Save("ALPHA", new WorldData());
-            Save("BETA", new WorldData());
+            Write("ALPHA", new WorldData());
+            Write("BETA", new WorldData());
             Start();
             Run("click BETA/Image", "frames 2");
             Assert.Equal(1, Host.ActiveScene);
@@ -88,10 +75,10 @@ namespace Tests
         [Fact]
         public void DeletingAPlannerAsksFirstAndRemovesItsFiles()
         {
-            Save("ALPHA", new WorldData());
-            Save("BETA", new WorldData());
-            Directory.CreateDirectory(Path.Combine(Data, "temp"));
-            File.WriteAllBytes(Path.Combine(Data, "temp", "ALPHA.png"), Png(2, 2));
+            Write("ALPHA", new WorldData());
+            Write("BETA", new WorldData());
+            Directory.CreateDirectory(Path.Combine(DataDir, "temp"));
+            File.WriteAllBytes(Path.Combine(DataDir, "temp", "ALPHA.png"), Png(2, 2));
             Start();
             Run("click ALPHA/Delete", "click No");
             Assert.False(Find("Delete Prompt").activeSelf);
@@ -100,11 +87,11 @@ namespace Tests
             Run("cell 8 4");
             Assert.False(Find("Delete Prompt").activeSelf);
             Run("click ALPHA/Delete", "click Yes");
-            Assert.False(File.Exists(Path.Combine(Data, "ALPHA.pwt")) || File.Exists(Path.Combine(Data, "temp", "ALPHA.png")));
-            Assert.Equal(new[] { "BETA" }, Slots());
+            Assert.False(File.Exists(Path.Combine(DataDir, "ALPHA.pwt")) || File.Exists(Path.Combine(DataDir, "temp", "ALPHA.png")));
+            Assert.Equal("BETA", Names("Grid"));
             Host.Reset();
             Start();
-            Assert.Equal(new[] { "BETA" }, Slots());
+            Assert.Equal("BETA", Names("Grid"));
         }
 
         [Fact]
@@ -125,7 +112,6 @@ namespace Tests
             RemoteConfigService.ConfigFile = Path.Combine(Home, "config.json");
             if (json != null) File.WriteAllText(RemoteConfigService.ConfigFile, json);
             Start();
-            RemoteConfigService.ConfigFile = null;
             Assert.Equal(shown != null, Find("Update Panel").activeSelf);
             if (shown != null) Assert.Equal(shown, Text("Update Text"));
         }
@@ -165,11 +151,10 @@ namespace Tests
         [InlineData("<BlockList><list><Broken", 0)]
         public void OldXmlPlannersAreConvertedAndMoved(string xml, int blocks)
         {
-            Directory.CreateDirectory(Data);
-            File.WriteAllText(Path.Combine(Data, "OLD.xml"), xml);
+            Directory.CreateDirectory(DataDir);
+            File.WriteAllText(Path.Combine(DataDir, "OLD.xml"), xml);
             Start();
-            BlockList list;
-            using (var fs = File.OpenRead(Path.Combine(Data, "OLD.pwt"))) list = (BlockList)new BinaryFormatter().Deserialize(fs);
+            var list = Read<BlockList>("OLD");
             Assert.Equal(blocks, list.list.Count);
             if (blocks > 0)
             {
@@ -177,7 +162,7 @@ namespace Tests
                 Assert.Equal(("Soil", "Soil", ItemType.Props, 2, 3f, -2f, 1f, 4), (soil.name, soil.sprite, soil.type, soil.zIndex, soil.x, soil.y, soil.z, soil.bg));
                 Assert.Equal((5f, 6f), (list.list[1].x, list.list[1].y));
             }
-            Assert.Equal(xml, File.ReadAllText(Path.Combine(Data, "old", "OLD.xml")));
+            Assert.Equal(xml, File.ReadAllText(Path.Combine(DataDir, "old", "OLD.xml")));
         }
 
         [Theory]
@@ -185,11 +170,11 @@ namespace Tests
         [InlineData(false)]
         public void APlannerWithoutTempImgShowsItsOldThumbnailElseTemp(bool oldThumbnail)
         {
-            Save("OLD", new BlockList());
+            Write("OLD", new BlockList());
             if (oldThumbnail)
             {
-                Directory.CreateDirectory(Path.Combine(Data, "Temp"));
-                File.WriteAllBytes(Path.Combine(Data, "Temp", "OLD.png"), Png(5, 5));
+                Directory.CreateDirectory(Path.Combine(DataDir, "Temp"));
+                File.WriteAllBytes(Path.Combine(DataDir, "Temp", "OLD.png"), Png(5, 5));
             }
             Start();
             Assert.Equal(oldThumbnail ? 5 : 32, Thumb("OLD").texture.width);

@@ -10,7 +10,6 @@ namespace Tests
     public class PlannerBlockMenuTests : TestHost
     {
         BuildSystem Build => Find<BuildSystem>("Block Placement");
-        static string Names(string parent) => string.Join(",", Find(parent).transform.Cast<Transform>().Select(t => t.name));
         /// <summary>Title, the menu's x (60 open, -1000 closed) and the slots shown, or the custom holder.</summary>
         static string Menu() => $"{Find<TMP_Text>("Block Menu Title").text} {Find<RectTransform>("Block Select").anchoredPosition.x} "
             + (Find("Custom Holder").activeSelf && !Find("Block Slots").activeSelf ? "customs holder" : Names("Block Slots"));

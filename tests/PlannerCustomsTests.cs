@@ -10,7 +10,7 @@ namespace Tests
 {
     public class PlannerCustomsTests : TestHost
     {
-        string Custom => Path.Combine(Documents, "PW Tools Data", "Custom");
+        string Custom => Path.Combine(DataDir, "Custom");
 
         /// <summary>A size x size PNG of one red shade in the Custom folder.</summary>
         byte[] Png(string name, int size, byte red = 200)

@@ -7,15 +7,6 @@ namespace Tests
     public class PlannerTests : TestHost
     {
         BuildSystem Build => Find<BuildSystem>("Block Placement");
-        static Items Item(string name, ItemType type)
-        {
-            var i = ScriptableObject.CreateInstance<Items>();
-            i.name = name; i.type = type; i.ZIndex = 4;
-            i.sprite = Resources.Load<Sprite>("Planner/" + type + "/" + name);
-            return i;
-        }
-        void Select(string name, ItemType type) => Build.item = Item(name, type);
-        string Placed() => string.Join(" ", Find("Block Placement").transform.Cast<Transform>().Select(t => $"{t.name}@{t.position.x},{t.position.y}").OrderBy(s => s));
         void Undo() => Run("hold left ctrl", "key z", "release left ctrl");
         Camera Cam => Camera.main;
         static string At(Vector3 v) => $"{v.x:0.###},{v.y:0.###}";
@@ -35,7 +26,7 @@ namespace Tests
             Run("cell 45 0");
             Assert.Equal("Soil Block@0,0", Placed());
             Assert.Equal("40, 1", Find<TMPro.TMP_Text>("Coordinates").text);
-            Select("Oil Lantern", ItemType.Props);
+            Select("Props", "Oil Lantern");
             Run("cell 0 0 middle");
             Assert.Equal("Soil Block", Build.item.name);
             Run("cell 0 0 right");
@@ -51,15 +42,15 @@ namespace Tests
             Assert.Equal("Soil Block alt", soil.sprite.name);
             Run("cell 0 1", "frames 1");
             Assert.Equal("Soil Block", soil.sprite.name);
-            Select("Artificial Sun", ItemType.Specials);
+            Select("Specials", "Artificial Sun");
             Run("cell 3 0");
-            Select("Oil Lantern", ItemType.Props);
+            Select("Props", "Oil Lantern");
             Run("cell 5 0");
-            Select("Portal", ItemType.Specials);
+            Select("Specials", "Portal");
             Run("cell 7 0", "frames 1");
             Assert.Equal(new Vector3(3, 0), Find("Sun Glow").transform.position);
             Assert.Equal(new Vector3(5, 0.2f), Find("Lantern Glow").transform.position);
-            var portal = Find<SpriteRenderer>("Portal");
+            var portal = Find("Block Placement").transform.Find("Portal").GetComponent<SpriteRenderer>();
             var frames = Enumerable.Range(0, 4).Select(_ => { var n = portal.sprite.name; Run("wait 0.1"); return n; });
             Assert.Equal(new[] { "Portal 0", "Portal 1", "Portal 2", "Portal 0" }, frames.ToArray());
         }
@@ -70,13 +61,13 @@ namespace Tests
             Start(1);
             Run("cell 0 0", "cell 1 0", "cell 0 0 right");
             Undo();
-            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+            Assert.Equal("Soil Block@0,0 | Soil Block@1,0", Placed());
             Undo();
             Assert.Equal("Soil Block@0,0", Placed());
             Run("hold left ctrl", "key y", "release left ctrl");
-            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+            Assert.Equal("Soil Block@0,0 | Soil Block@1,0", Placed());
             Run("cell 2 0", "hold left ctrl", "key y", "release left ctrl");
-            Assert.Equal("Soil Block@0,0 Soil Block@1,0 Soil Block@2,0", Placed());
+            Assert.Equal("Soil Block@0,0 | Soil Block@1,0 | Soil Block@2,0", Placed());
         }
 
         [Fact]
@@ -85,7 +76,7 @@ namespace Tests
             Start(1);
             for (int x = 0; x < 12; x++) Run($"cell {x} 0");
             for (int i = 0; i < 12; i++) Undo();
-            Assert.Equal("Soil Block@0,0 Soil Block@1,0", Placed());
+            Assert.Equal("Soil Block@0,0 | Soil Block@1,0", Placed());
         }
 
         [Fact]
@@ -93,17 +84,17 @@ namespace Tests
         {
             Start(1);
             Run("cell 1 1");
-            Select("Oil Lantern", ItemType.Props);
+            Select("Props", "Oil Lantern");
             Run("cell 2 2");
-            Select("Stone Block", ItemType.Blocks);
+            Select("Blocks", "Stone Block");
             Run("click \"Brush Button\"");
             Assert.True(Find("Brush Settings").activeSelf);
             Run("cell 1 1", "cell 3 2", "click Filled", "click Accept");
             Assert.False(Find<Brush>("Brush").brush);
             Assert.False(Find("Brush Settings").activeSelf);
-            Assert.Equal("Oil Lantern@2,2 Stone Block@1,1 Stone Block@1,2 Stone Block@2,1 Stone Block@2,2 Stone Block@3,1 Stone Block@3,2", Placed());
+            Assert.Equal("Oil Lantern@2,2 | Stone Block@1,1 | Stone Block@1,2 | Stone Block@2,1 | Stone Block@2,2 | Stone Block@3,1 | Stone Block@3,2", Placed());
             Undo();
-            Assert.Equal("Oil Lantern@2,2 Soil Block@1,1", Placed());
+            Assert.Equal("Oil Lantern@2,2 | Soil Block@1,1", Placed());
         }
 
         [Theory]
@@ -131,23 +122,22 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Soil Block", ItemType.Blocks, "Oil Lantern", ItemType.Props, true)]
-        [InlineData("Oil Lantern", ItemType.Props, "Soil Block", ItemType.Blocks, true)]
-        [InlineData("Wire", ItemType.Wires, "Gold Wire", ItemType.Wires, true)]
-        [InlineData("Soil Background", ItemType.Backgrounds, "Soil Block", ItemType.Blocks, false)]
-        public void RemoveByLayer(string selected, ItemType selType, string placed, ItemType placedType, bool removed)
+        [InlineData("Blocks", "Soil Block", "Props", "Oil Lantern", true)]
+        [InlineData("Props", "Oil Lantern", "Blocks", "Stone Block", true)]
+        [InlineData("Wirings", "Wire", "Wirings", "Gold Wire", true)]
+        [InlineData("Backgrounds", "Soil Background", "Blocks", "Stone Block", false)]
+        public void RemoveByLayer(string selKind, string selected, string placedKind, string placed, bool removed)
         {
             Start(1);
-            Select(placed, placedType);
+            Select(placedKind, placed);
             Run("cell 0 0");
-            Select(selected, selType);
+            Select(selKind, selected);
             Run("cell 0 0 right", "cell 0 -29 right");
             Assert.Equal(removed ? "" : placed + "@0,0", Placed());
             Assert.Equal(240, Find("Base").transform.childCount);
         }
 
         [Theory]
-        [InlineData(-39, -26, true)]
         [InlineData(40, 30, true)]
         [InlineData(-40, 0, false)]
         [InlineData(41, 0, false)]

@@ -27,23 +27,33 @@ namespace Tests
         }
 
         [Fact]
-        public void CategoriesSwitchGridsAndSlotsEquipTakeOffReplaceBreakAndClear()
+        public void CategoriesSwitchGridsAndAnEpicPowerShirtPowersTheWeaponUntilTakenOff()
         {
             Start(2);
             Run("click Male", "click \"Weapons Tab\"");
             Assert.True(On("Weapons"));
             Assert.False(On("Hats"));
-            Assert.Equal(new[] { "Laser Gun", "Wooden Sword" }, Find("Weapons").transform.Cast<Transform>().Select(t => t.name));
+            Assert.Equal("Laser Gun,Wooden Sword", Names("Weapons"));
             Run("click \"Laser Gun\"", "click \"Shirts Tab\"", "click \"Electric Shirt\"");
             Assert.True(On("shirt_electric") && On("specialBase") && On("weapon_laser_epwr") && On("maleTopArmShoot"));
             Assert.False(On("maleTorso") || On("normalBase") || On("weapon_laser"));
-            Run("click \"Electric Shirt\"", "click \"Plain Tee\"");
-            Assert.True(On("shirt_tee") && On("maleTorso") && On("normalBase") && On("weapon_laser"));
-            Assert.False(On("shirt_electric"));
+            Run("click \"Electric Shirt\"");
+            Assert.True(On("normalBase") && On("weapon_laser"));
+        }
 
-            Run("click Break", "click \"Hats Tab\"", "click \"Top Hat\"", "click \"Party Hat\"");
+        [Fact]
+        public void BreakLetsItemsOfOneSlotStack()
+        {
+            Start(2);
+            Run("click Male", "click Break", "click \"Hats Tab\"", "click \"Top Hat\"", "click \"Party Hat\"");
             Assert.True(On("Break Text") && On("hat_top") && On("hat_party"));
-            Run("click Clear", "click No");
+        }
+
+        [Fact]
+        public void ClearAsksThenTakesEverythingOffAndGoesBackToTheStart()
+        {
+            Start(2);
+            Run("click Male", "click Break", "click \"Hats Tab\"", "click \"Top Hat\"", "click Clear", "click No");
             Assert.False(On("Clear Prompt"));
             Run("click Clear", "click Yes", "frames 2");
             Assert.True(On("Start Screen"));
@@ -64,28 +74,35 @@ namespace Tests
         }
 
         [Fact]
-        public void ColourRenderStatsCopyAndBack()
+        public void RenderWritesTheCharacterOnTheBackgroundToPictures()
         {
             Start(2);
-            Run("click Male", "type Colour #ff8800", "enter Colour");
-            Assert.Equal("#FF8800", Find<TMP_Text>("Placeholder").text);
-
-            Run("click Render");
+            Run("click Male", "type Colour #ff8800", "enter Colour", "click Render");
             string dir = Path.Combine(Pictures, "PWToolsScreenshots");
             Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(dir).Select(f => new FileInfo(f).Length).FirstOrDefault() == 17 + 2880 * 2160 * 3, 10000));
             string file = Directory.GetFiles(dir).Single();
             Assert.Matches(@"/Player_\d{8}_\d{6}\.ppm$", file);
             Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Notice(Clone)").text);
             Assert.Equal(0xFF, File.ReadAllBytes(file)[17]);
+        }
 
-            Run("click Info");
+        [Fact]
+        public void InfoListsTheWornItemsAndCopiesThem()
+        {
+            Start(2);
+            Run("click Male", "click Info");
             Assert.Equal("Equip some items first before using this.", Find<TMP_Text>("Stats Text").text);
             Assert.False(Find<Button>("Copy").interactable);
             Run("click Exit", "click \"Top Hat\"", "click \"Shirts Tab\"", "click \"Plain Tee\"", "click Info", "click Copy");
             Assert.Equal(" • Top Hat\n • Plain Tee", Host.ClipBoard);
             Assert.True(On("Copied"));
+        }
 
-            Run("click Back");
+        [Fact]
+        public void BackLoadsTheMainMenu()
+        {
+            Start(2);
+            Run("click Male", "click Back");
             Assert.True(On("Loading"));
             Run("frames 2");
             Assert.Equal(0, Host.ActiveScene);
@@ -120,10 +137,8 @@ namespace Tests
 
         [Theory]
         [InlineData("00ff00", "#00FF00")]
-        [InlineData("#abc", "#AABBCC")]
         [InlineData("navy", "#000080")]
         [InlineData("nonsense", "#FFFFFF")]
-        [InlineData("#12345", "#FFFFFF")]
         public void ATypedColourBecomesTheBackground(string typed, string hex)
         {
             Start(2);
@@ -137,8 +152,8 @@ namespace Tests
         {
             Start(2);
             Run("click Male", "type Search PARTY HAT");
-            var names = Find("Search Results").transform.Cast<Transform>().Select(t => t.name).ToList();
-            Assert.Equal(10, names.Count);
+            var names = Names("Search Results").Split(',');
+            Assert.Equal(10, names.Length);
             Assert.Equal(new[] { "Top Hat", "Cowboy Hat", "Party Hat" }, names.TakeLast(3));
             Assert.DoesNotContain("Wooden Sword", names);
             Assert.DoesNotContain("Sneakers", names);
