@@ -17,7 +17,6 @@ namespace UnityEngine.Events
 
         /// <summary>What the inspector's event list holds: call <paramref name="method"/> on <paramref name="target"/> (with fixed arguments, or the event's own).</summary>
         public void AddPersistentListener(Object target, string method, params object[] args) => persistent.Add(new Persistent { target = target, method = method, args = args });
-        public int GetPersistentEventCount() => persistent.Count;
 
         protected void InvokePersistent(object[] eventArgs)
         {
@@ -54,7 +53,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
@@ -68,8 +66,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 a)
         {
             InvokePersistent(new object[] { a });
@@ -82,8 +78,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0, T1>> calls = new();
         public void AddListener(UnityAction<T0, T1> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 a, T1 b)
         {
             InvokePersistent(new object[] { a, b });

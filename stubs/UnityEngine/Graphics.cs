@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, BGRA32 = 14 }
-    public enum RenderTextureFormat { ARGB32, Default }
 
     public class Texture : Object
     {
@@ -94,13 +93,7 @@ namespace UnityEngine
             return data;
         }
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color[] GetPixels() => pixels.Select(p => (Color)p).ToArray();
         public void SetPixels(Color[] colors) { for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i]; }
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public bool Reinitialize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
 
         /// <summary>Copies from RenderTexture.active (or the screen, blank) into this texture at (destX, destY).</summary>
         public void ReadPixels(Rect source, int destX, int destY)
@@ -127,20 +120,13 @@ namespace UnityEngine
             this.width = width; this.height = height; this.depth = depth;
             pixels = new Color32[width * height];
         }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-        internal Color Pixel(int x, int y) => x < 0 || y < 0 || x >= width || y >= height ? Color.clear : pixels[y * width + x];
         internal void Fill(Color c) { Color32 p = c; Array.Fill(pixels, p); }
-        public bool Create() => true;
-        public void Release() { }
-        public static RenderTexture GetTemporary(int w, int h, int d = 0) => new(w, h, d);
-        public static void ReleaseTemporary(RenderTexture t) { }
     }
 
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Bounds bounds => new Bounds(new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit),
@@ -152,12 +138,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
         public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
-        public void SetColor(string prop, Color c) => color = c;
-        public Color GetColor(string prop) => color;
     }
 
     public class TextAsset : Object
@@ -168,12 +149,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -181,9 +158,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public Vector2 size { get; set; } = Vector2.one;
         public override Bounds bounds
         {
             get
@@ -195,23 +169,12 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
         public RenderTexture targetTexture { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 
         public static Camera main
         {
@@ -243,7 +206,6 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z));
         public Vector3 WorldToScreenPoint(Vector3 w) { var v = WorldToViewportPoint(w); return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
 
         /// <summary>No renderer is rebuilt: the target texture is filled with the background colour.</summary>
         public void Render() => targetTexture?.Fill(backgroundColor);
@@ -258,11 +220,9 @@ namespace UnityEngine
             names[8] = "Blocks"; names[9] = "Props"; names[10] = "Backgrounds"; names[11] = "Specials"; names[12] = "Wires"; names[13] = "Base";
         }
         int mask;
-        public int value { get => mask; set => mask = value; }
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
         public static int GetMask(params string[] layerNames)
         {
             int m = 0;
@@ -273,7 +233,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         internal virtual bool Holds(Vector2 p) => false;
     }
 
@@ -304,9 +263,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Transform transform => collider?.transform;
         public Vector2 point { get; internal set; }
-        public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
     public static class Physics2D
@@ -323,16 +280,12 @@ namespace UnityEngine
             }
             return default;
         }
-        public static Collider2D OverlapPoint(Vector2 p, int layerMask = -1) => Raycast(p, Vector2.zero, 0, layerMask).collider;
     }
 
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public void SetTrigger(string name) => bools[name] = true;
-        public void Play(string state) { }
     }
 
     public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
@@ -365,20 +318,12 @@ namespace UnityEngine
             }
             return cache[key] = result;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return Array.Empty<T>();
-            return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
-        }
         public static ResourceRequest LoadAsync(string path)
         {
             var r = new ResourceRequest { asset = path.Length == 0 ? null : Load(path) };
             r.Finish();
             return r;
         }
-        public static AsyncOperation UnloadUnusedAssets() { var r = new AsyncOperation(); r.Finish(); return r; }
     }
 
     public static class ColorUtility
@@ -409,7 +354,6 @@ namespace UnityEngine
             return true;
         }
         public static string ToHtmlStringRGB(Color c) { Color32 p = c; return $"{p.r:X2}{p.g:X2}{p.b:X2}"; }
-        public static string ToHtmlStringRGBA(Color c) { Color32 p = c; return $"{p.r:X2}{p.g:X2}{p.b:X2}{p.a:X2}"; }
     }
 
     public static class GUIUtility

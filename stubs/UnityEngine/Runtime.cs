@@ -10,13 +10,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 
     public static class Time
     {
@@ -24,9 +18,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float deltaTime => fixedStep * timeScale;
-        public static float unscaledDeltaTime => fixedStep;
         public static float timeScale { get; set; } = 1;
-        public static int frameCount => Host.FrameCount;
         internal static void Advance() { time += deltaTime; unscaledTime += fixedStep; }
         internal static void Reset() { time = 0; unscaledTime = 0; timeScale = 1; }
     }
@@ -36,7 +28,6 @@ namespace UnityEngine
     {
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -44,22 +35,13 @@ namespace UnityEngine
         public static Vector3 mousePosition => Host.MousePosition;
         public static Vector2 mouseScrollDelta => Host.ScrollDelta;
         public static int touchCount => 0;
-        public static bool touchSupported => false;
         public static Touch GetTouch(int i) => throw new ArgumentException("Index out of bounds.");
-        public static bool anyKey => Host.held.Count > 0 || Host.mouseHeld.Any(b => b);
-        public static bool anyKeyDown => Host.down.Count > 0 || Host.mouseDown.Any(b => b);
         public static bool GetKey(KeyCode k) => Host.held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => Host.down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => Host.up.Contains(k);
-        public static bool GetKey(string name) => GetKey(KeyNames.Parse(name));
         public static bool GetKeyDown(string name) => GetKeyDown(KeyNames.Parse(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(KeyNames.Parse(name));
         public static bool GetMouseButton(int b) => Host.mouseHeld[b];
         public static bool GetMouseButtonDown(int b) => Host.mouseDown[b];
-        public static bool GetMouseButtonUp(int b) => Host.mouseUp[b];
         public static float GetAxis(string name) => Host.Axes.TryGetValue(name, out var v) ? v : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
-        public static bool GetButtonDown(string name) => false;
     }
 
     /// <summary>Unity's key names ("s", "space", "left ctrl", "1") to KeyCodes.</summary>
@@ -124,17 +106,13 @@ namespace UnityEngine
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
         public static bool fullScreen { get; set; }
-        public static float dpi => 96;
         public static Rect safeArea => new Rect(0, 0, width, height);
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public static class Application
     {
         public static RuntimePlatform platform => Host.Platform;
         public static string version => Host.Version;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static string productName => "Companion";
         public static string companyName => "Companion";
         public static string persistentDataPath
@@ -149,10 +127,7 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Host.Print("OpenURL: " + url);
         public static void Quit() { Host.Print("Application.Quit"); Host.Quit(); }
     }
@@ -160,11 +135,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Print(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Host.Print("Warning: " + message);
-        public static void LogError(object message) => Host.Print("Error: " + message);
-        public static void LogException(Exception e) => Host.Print("Exception: " + e);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 
     /// <summary>Kept in a file under persistentDataPath, one key a line.</summary>
@@ -191,13 +161,8 @@ namespace UnityEngine
         public static void Save() => File.WriteAllLines(FilePath, Values.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static string GetString(string key, string def = "") => Values.TryGetValue(key, out var v) ? v : def;
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : def;
-        public static void SetInt(string key, int value) => SetString(key, value.ToString());
-        public static float GetFloat(string key, float def = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : def;
-        public static void SetFloat(string key, float value) => SetString(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public class AsyncOperation : YieldInstruction
@@ -205,7 +170,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal int scene = -1;
         internal virtual void Step()
@@ -226,22 +190,17 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name => "Scene" + buildIndex;
-        public bool isLoaded => true;
     }
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene };
         public static void LoadScene(int index) => LoadSceneAsync(index);
-        public static void LoadScene(int index, LoadSceneMode mode) => LoadSceneAsync(index);
         public static AsyncOperation LoadSceneAsync(int index)
         {
             var op = new AsyncOperation { scene = index };
             Host.loads.Add(op);
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) => LoadSceneAsync(index);
     }
 }

@@ -229,17 +229,14 @@ namespace UnityEngine
     {
         internal readonly List<KeyValuePair<string, string>> fields = new();
         public void AddField(string fieldName, string value) => fields.Add(new(fieldName, value));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
     }
 
     // Stand-in for the Android Java bridge: does nothing; object results are new dummy objects, others default.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public T Get<T>(string fieldName) => Dummy<T>();
         public T GetStatic<T>(string fieldName) => Dummy<T>();
         public T Call<T>(string methodName, params object[] args) => Dummy<T>();
-        public void Call(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => Dummy<T>();
         public void CallStatic(string methodName, params object[] args) { }
         public void Dispose() { }
@@ -272,7 +269,6 @@ namespace Unity.Mathematics
     public static class math
     {
         public static float abs(float x) => Math.Abs(x);
-        public static float ceil(float x) => MathF.Ceiling(x);
         public static float2 ceil(float2 x) => new float2(MathF.Ceiling(x.x), MathF.Ceiling(x.y));
     }
 }

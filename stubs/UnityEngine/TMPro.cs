@@ -8,37 +8,24 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
     public class TMP_Text : MaskableGraphic
     {
         string textField = "";
         public virtual string text { get => textField; set => textField = value ?? ""; }
-        public float fontSize { get; set; } = 36;
-        public bool enableAutoSizing { get; set; }
-        public TextAlignmentOptions alignment { get; set; }
-        public void SetText(string s) => text = s;
-        public void ForceMeshUpdate() { }
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     public class TMP_InputField : Selectable
     {
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SelectionEvent : UnityEvent<string> { }
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 
         string textField = "";
         internal static TMP_InputField focused;
         public TMP_Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
-        public ContentType contentType { get; set; }
-        public bool readOnly { get; set; }
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public SubmitEvent onSubmit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SelectionEvent onSelect { get; set; } = new SelectionEvent();
         public SelectionEvent onDeselect { get; set; } = new SelectionEvent();
@@ -55,10 +42,8 @@ namespace TMPro
                 onValueChanged.Invoke(v);
             }
         }
-        public void SetTextWithoutNotify(string v) { textField = v ?? ""; if (textComponent != null) textComponent.text = textField; }
         public bool isFocused => focused == this && isActiveAndEnabled;
         public void ActivateInputField() { if (focused != this) { focused = this; onSelect.Invoke(textField); } }
-        public void DeactivateInputField() { if (focused == this) { focused = null; onDeselect.Invoke(textField); } }
         public override void Select() { base.Select(); ActivateInputField(); }
 
         /// <summary>Host: the user focused this field and typed <paramref name="value"/>.</summary>
@@ -73,8 +58,6 @@ namespace TMPro
         [Serializable] public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
         int valueField;
@@ -93,10 +76,8 @@ namespace TMPro
                 onValueChanged.Invoke(v);
             }
         }
-        public void SetValueWithoutNotify(int v) { valueField = v; RefreshShownValue(); }
         public void RefreshShownValue() { if (captionText != null && valueField < options.Count) captionText.text = options[valueField].text; }
         public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); }
-        public void ClearOptions() => options.Clear();
 
         // The list a click opens: a copy of the (inactive) template with one copy of its Toggle item per option, the
         // current one on; choosing an item sets the value and closes the list.

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
@@ -46,14 +45,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-
-        public int GetSiblingIndex() => parentField == null ? 0 : parentField.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (parentField == null) return; parentField.children.Remove(this); parentField.children.Insert(System.Math.Clamp(i, 0, parentField.children.Count), this); }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
         public Vector3 localPosition { get => local; set => local = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
@@ -63,13 +54,7 @@ namespace UnityEngine
             get => parentField == null ? local : parentField.TransformPoint(local);
             set => local = parentField == null ? value : parentField.InverseTransformPoint(value);
         }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Quaternion rotation { get => localRot; set => localRot = value; }
-        public Vector3 eulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
-        public Vector3 right => Vector3.right;
-        public Vector3 up => Vector3.up;
-        public Vector3 forward => Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) { var s = lossyScale; return position + new Vector3(p.x * s.x, p.y * s.y, p.z * s.z); }
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
@@ -78,10 +63,6 @@ namespace UnityEngine
             var s = lossyScale; var d = p - position;
             return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
         }
-        public void Translate(Vector3 d) => position += d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 e) => localRot = Quaternion.Euler(localRot.eulerAngles + e);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
     }
 
     public sealed class RectTransform : Transform
@@ -93,30 +74,15 @@ namespace UnityEngine
         internal void CopyRect(RectTransform s) { size = s.size; min = s.min; max = s.max; pivotField = s.pivotField; }
 
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Vector2 sizeDelta { get => size; set => size = value; }
         public Vector2 anchorMin { get => min; set => min = value; }
         public Vector2 anchorMax { get => max; set => max = value; }
-        public Vector2 pivot { get => pivotField; set => pivotField = value; }
         public Rect rect => new Rect(-pivotField.x * size.x, -pivotField.y * size.y, size.x, size.y);
         public Vector2 offsetMin
         {
             get => anchoredPosition - Vector2.Scale(size, pivotField);
             set { var d = value - offsetMin; size -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivotField); }
         }
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Vector2.Scale(size, Vector2.one - pivotField);
-            set { var d = value - offsetMax; size += d; anchoredPosition += Vector2.Scale(d, pivotField); }
-        }
-        public void SetSizeWithCurrentAnchors(Axis axis, float s) { if (axis == Axis.Horizontal) size.x = s; else size.y = s; }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     public static class RectTransformUtility

@@ -33,7 +33,6 @@ namespace UnityEngine.EventSystems
         void OnEnable() => systems.Add(this);
         void OnDisable() => systems.Remove(this);
         public bool IsPointerOverGameObject() => Host.PointerOverUI;
-        public bool IsPointerOverGameObject(int pointerId) => Host.PointerOverUI;
         public void RaycastAll(PointerEventData data, List<RaycastResult> results)
         {
             results.Clear();
@@ -41,13 +40,6 @@ namespace UnityEngine.EventSystems
         }
         public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
     }
-
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
 }
 
 namespace UnityEngine
@@ -60,25 +52,16 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
-        public Material material { get; set; }
     }
     public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public bool preserveAspect { get; set; }
-        public float fillAmount { get; set; } = 1;
-        public Type type { get; set; }
         /// <summary>Sizes the rect to the sprite's pixel size.</summary>
         public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height); }
     }
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
-    public class Text : MaskableGraphic { public string text { get; set; } = ""; }
 
     public struct ColorBlock
     {
@@ -95,10 +78,7 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
-        public bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable
@@ -112,11 +92,9 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         bool on;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public ToggleGroup group { get; set; }
         public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
         public void SetIsOnWithoutNotify(bool value) => on = value;
     }
-    public class ToggleGroup : UIBehaviour { }
 
     public class Slider : Selectable
     {
@@ -131,52 +109,23 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-        float v;
-        public float size { get; set; } = 0.2f;
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public float value { get => v; set { float n = Mathf.Clamp01(value); if (n == v) return; v = n; onValueChanged.Invoke(n); } }
     }
 
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public float verticalNormalizedPosition { get; set; } = 1;
-        public float horizontalNormalizedPosition { get; set; }
-        public Vector2 normalizedPosition { get; set; }
-        public Scrollbar verticalScrollbar { get; set; }
-        public Scrollbar horizontalScrollbar { get; set; }
-        public void StopMovement() { }
     }
 
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
     }
-    public class RectOffset { public int left, right, top, bottom; }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
     }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class LayoutElement : UIBehaviour { public float preferredWidth { get; set; } public float preferredHeight { get; set; } }
 
     public class CanvasScaler : UIBehaviour
     {
@@ -186,11 +135,9 @@ namespace UnityEngine.UI
         public ScreenMatchMode screenMatchMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
         public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1;
     }
     public class Canvas : Behaviour
     {
-        public float scaleFactor { get; set; } = 1; public int sortingOrder { get; set; }
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         // Screen Space - Camera: the canvas covers the camera's view, one unit a screen pixel, kept up to date before each render.
@@ -203,6 +150,4 @@ namespace UnityEngine.UI
             ((RectTransform)transform).sizeDelta = new Vector2(worldCamera.pixelWidth, worldCamera.pixelHeight);
         }
     }
-    public class Mask : UIBehaviour { }
-    public class RectMask2D : UIBehaviour { }
 }
