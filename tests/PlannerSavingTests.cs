@@ -50,7 +50,14 @@ namespace Tests
             Assert.Equal((true, false, true), (Find<Button>("Sky Button").interactable, Find<Button>("Night Button").interactable, Find<Button>("Cave Button").interactable));
         }
 
-        string[] Shots() => Directory.Exists(Path.Combine(Pictures, "PWToolsScreenshots")) ? Directory.GetFiles(Path.Combine(Pictures, "PWToolsScreenshots")) : new string[0];
+        // ToPNG writes the file on a thread of its own: wait up to 5 s for the expected count.
+        string[] Shots(int expected = 1)
+        {
+            string dir = Path.Combine(Pictures, "PWToolsScreenshots");
+            string[] files = new string[0];
+            SpinWait.SpinUntil(() => (files = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0]).Length >= expected, 5000);
+            return files;
+        }
 
         [Fact]
         public void Screenshot()
@@ -79,7 +86,7 @@ namespace Tests
             Start(1);
             if (typing) Run("type \"Search Field\" s");
             Run("key s");
-            Assert.Equal(shots, Shots().Length);
+            Assert.Equal(shots, Shots(shots).Length);
         }
 
         [Theory]

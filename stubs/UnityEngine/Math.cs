@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types: vectors, colours, quaternion (Euler angles kept, no rotation maths), Mathf, Rect, Bounds.
+// Stand-in for Unity's value types: vectors, colours, quaternion (identity only: no rotation maths), Mathf, Rect, Bounds.
 using System;
 
 namespace UnityEngine
