@@ -38,21 +38,16 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-            var map = new Dictionary<object, object>();
-            GameObject copy = Cloner.Clone(go, parent, map);
-            Host.Activate(copy);
-            return original is GameObject ? copy as T : (T)map[original];
-        }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Copy(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+            => Copy(original, parent, t => { t.position = position; t.rotation = rotation; });
+
+        static T Copy<T>(T original, Transform parent, Action<Transform> place) where T : Object
         {
             GameObject go = original as GameObject ?? (original as Component)?.gameObject;
             var map = new Dictionary<object, object>();
             GameObject copy = Cloner.Clone(go, parent, map);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
+            place?.Invoke(copy.transform);
             Host.Activate(copy);
             return original is GameObject ? copy as T : (T)map[original];
         }
