@@ -506,7 +506,7 @@ public class BuildSystem : MonoBehaviour
                 if (transform.position == location)
                 {
                     BlockSystem blockSystem = transform.GetComponent<BlockSystem>();
-                    if (blockSystem.item.name == item.name || blockSystem.item.type == item.type)
+                    if (blockSystem != null && (blockSystem.item.name == item.name || blockSystem.item.type == item.type))
                     {
                         Destroy(transform.gameObject);
                         return;

@@ -128,7 +128,7 @@ public class XMLManager : MonoBehaviour
             }
 
             BlockEntry entry = new BlockEntry();
-            entry.name = block.item.name;
+            entry.name = child.name;
             entry.sprite = block.item.sprite != null ? block.item.sprite.name : block.item.name;
             entry.type = block.item.type;
             entry.zIndex = block.item.ZIndex;

@@ -91,6 +91,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ARenumberedBlockReopensUnderItsNewNumberWithItsImage()
+        {
+            Png("Custom1", 32, 10); Png("Custom2", 32, 20);
+            Open();
+            Run("click Apply", "click Apply", "click Custom1", "cell 3 4", "click Custom2", "cell 3 6", "click Custom1/Remove", "click \"Remove Yes\"", "frames 1");
+            float red = Red();
+            Run("click Menu", "click Save");
+            Host.Reset();
+            Open();
+            Run("frames 1");
+            Assert.Equal("Custom1@3,6", TestHost.Placed());
+            Assert.Equal(red, Red());
+
+            static float Red() => Placed("Custom1").GetComponent<SpriteRenderer>().sprite.texture.GetPixel(5, 5).r;
+        }
+
+        [Fact]
         public void RemovingTheLastCustomRenumbersNothing()
         {
             Png("Custom1", 32); Png("Custom2", 32);

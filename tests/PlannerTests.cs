@@ -71,6 +71,18 @@ namespace Tests
         }
 
         [Fact]
+        public void UndoInACellWithAnArtificialSunRemovesTheBackgroundOnly()
+        {
+            Start(1);
+            Select("Specials", "Artificial Sun");
+            Run("cell 3 4", "frames 1");
+            Select("Backgrounds", "Soil Background");
+            Run("cell 3 4");
+            Undo();
+            Assert.Equal("Artificial Sun@3,4", Placed());
+        }
+
+        [Fact]
         public void UndoKeepsTenSteps()
         {
             Start(1);

@@ -358,7 +358,7 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        public static string systemCopyBuffer { get => Host.ClipBoard; set => Host.ClipBoard = value ?? ""; }
+        public static string systemCopyBuffer { get => Host.ClipBoard; set { Host.ClipBoard = value ?? ""; Host.Print("Clipboard: " + Host.ClipBoard); } }
     }
 
     public class TextEditor
