@@ -353,8 +353,11 @@ public class BlockMenu : MonoBehaviour
         //Wait for finish
         yield return new WaitForSeconds(0.5f);
 
-        //Open
-        blockSelectUI.anchoredPosition = new Vector2(60, blockSelectUI.anchoredPosition.y); ;
+        //Open, unless the panel was closed while waiting
+        if (panelOut)
+        {
+            blockSelectUI.anchoredPosition = new Vector2(60, blockSelectUI.anchoredPosition.y); ;
+        }
 
         //Stop
         anim.SetBool("Open", false);

@@ -252,10 +252,12 @@ public class BuildSystem : MonoBehaviour
                 {
                     if (removeLayer == 8 && hit.collider.gameObject.layer == 9)
                     {
+                        RemoveUndoStorer(hit.collider.gameObject);
                         Destroy(hit.collider.gameObject);
                     }
                     else if (removeLayer == 9 && hit.collider.gameObject.layer == 8)
                     {
+                        RemoveUndoStorer(hit.collider.gameObject);
                         Destroy(hit.collider.gameObject);
                     }
                     else
@@ -265,6 +267,7 @@ public class BuildSystem : MonoBehaviour
                 }
                 else
                 {
+                    RemoveUndoStorer(hit.collider.gameObject);
                     Destroy(hit.collider.gameObject);
                 }
             }
@@ -329,8 +332,8 @@ public class BuildSystem : MonoBehaviour
             }
         }
 
-        // Right button removes with the same layer rules as touch remove mode, but records each
-        // removal for undo first, because Destroy is deferred and the object can still be read.
+        // Right button removes with the same layer rules as touch remove mode, and like it records
+        // each removal for undo first, because Destroy is deferred and the object can still be read.
         if (Input.GetMouseButton(1))
         {
             if (hit.collider != null)

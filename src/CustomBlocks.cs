@@ -95,7 +95,7 @@ public class CustomBlocks : MonoBehaviour
                 Texture2D altTexture2D = new Texture2D(2, 2, TextureFormat.RGBA32, false);
                 altTexture2D.LoadImage(altByte);
                 altTexture2D.filterMode = FilterMode.Point;
-                alt = Sprite.Create(altTexture2D, new Rect(0, 0, t_texture2D.width, t_texture2D.height), new Vector2(0.5f, 0.5f), 32f);
+                alt = Sprite.Create(altTexture2D, new Rect(0, 0, altTexture2D.width, altTexture2D.height), new Vector2(0.5f, 0.5f), 32f);
                 
                 alt.name = "Custom" + slotNum.ToString() + "alt";
             }

@@ -118,6 +118,8 @@ public class CustomLogic : MonoBehaviour
 
 
         }
+
+        www.Dispose();
     }
 
     private void Start()
@@ -302,6 +304,8 @@ public class CustomLogic : MonoBehaviour
                                     {
                                         t_alt = new byte[0];
                                     }
+
+                                    Destroy(t_A2D);
                                 }
 
                                 t_cb.altByte = t_alt;
@@ -312,6 +316,8 @@ public class CustomLogic : MonoBehaviour
 
                                 counter--;
                             }
+
+                            Destroy(t_2D);
                         }
                         else
                         {

@@ -134,8 +134,12 @@ public class UndoRedo : MonoBehaviour
 
         if (act != null && act.Count > 0)
         {
-            foreach (Action a in act)
+            // The actions are reverted last first, so a later action on the same location is
+            // undone before an earlier one.
+            for (int i = act.Count - 1; i >= 0; i--)
             {
+                Action a = act[i];
+
                 if (a == null)
                 {
                     // A null action stops the loop, and the tracker is then put on neither stack.

@@ -109,7 +109,11 @@ public class BlockSystem : MonoBehaviour
         {
             for (int i = 0; i < animationSprites.Count; i++)
             {
-                rend.sprite = animationSprites[i];
+                // The frames are of the normal look, so they wait while Update shows the alternate.
+                if (rend.sprite != alt)
+                {
+                    rend.sprite = animationSprites[i];
+                }
                 yield return new WaitForSeconds(0.1f);
             }
         }
@@ -130,8 +134,8 @@ public class BlockSystem : MonoBehaviour
         if(hit.collider != null)
         {
             // The early return keeps a new Items object from being created every frame while the
-            // look is unchanged.
-            if(rend.sprite == current)
+            // look is unchanged; an animation frame counts as the normal look.
+            if(rend.sprite == current || animationSprites.Contains(rend.sprite))
             {
                 return;
             }

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +71,49 @@ namespace Tests
             Assert.Equal("Soil Block@0,0 | Soil Block@1,0", Placed());
             Run("cell 2 0", "hold left ctrl", "key y", "release left ctrl");
             Assert.Equal("Soil Block@0,0 | Soil Block@1,0 | Soil Block@2,0", Placed());
+        }
+
+        [Fact]
+        public void AnAnimatedBlockWithAnAlternateAnimatesWhenCoveredAndKeepsItsAlternateWhenNot()
+        {
+            var files = new[] { "Blocks/Test Torch", "Alt/Test Torch alt", "Animations/Test Torch 0", "Animations/Test Torch 1" }.Select(n => Path.Combine(Resources.Root, "Planner", n + ".png")).ToArray();
+            foreach (var f in files) File.WriteAllBytes(f, new Texture2D(32, 32).EncodeToPNG());
+            try
+            {
+                Start(1);
+                Run("cell 0 1");
+                Build.item = ScriptableObject.CreateInstance<Items>();
+                (Build.item.name, Build.item.sprite, Build.item.type) = ("Test Torch", Resources.Load<Sprite>("Planner/Blocks/Test Torch"), ItemType.Blocks);
+                Run("cell 0 0", "frames 1");
+                var torch = Find("Block Placement").transform.Find("Test Torch").GetComponent<BlockSystem>();
+                string Looks() => string.Join(",", Enumerable.Range(0, 3).Select(_ => { var n = torch.GetComponent<SpriteRenderer>().sprite.name; Run("wait 0.1"); return n; }));
+                Assert.Equal("Test Torch 0,Test Torch 1,Test Torch 0", Looks());
+                Run("cell 0 1 right", "frames 1");
+                var item = torch.item;
+                Assert.Equal("Test Torch alt,Test Torch alt,Test Torch alt", Looks());
+                Assert.Same(item, torch.item);
+            }
+            finally { foreach (var f in files) File.Delete(f); }
+        }
+
+        [Fact]
+        public void TouchRemoveModeCanBeUndone()
+        {
+            Host.Platform = RuntimePlatform.Android;
+            Start(1);
+            Run("cell 0 0", "click \"Remove Button\"", "cell 0 0");
+            Assert.Equal("", Placed());
+            Undo();
+            Assert.Equal("Soil Block@0,0", Placed());
+        }
+
+        [Fact]
+        public void UndoOfAStepThatPlacesThenRemovesInOneCellLeavesItEmpty()
+        {
+            Start(1);
+            Find<UndoRedo>("Undo Redo").AddData(new List<Action> { new Action(Build.item, Vector3.zero, false, true), new Action(Build.item, Vector3.zero, true, false) }, true);
+            Undo();
+            Assert.Equal("", Placed());
         }
 
         [Fact]
