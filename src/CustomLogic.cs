@@ -118,8 +118,6 @@ public class CustomLogic : MonoBehaviour
 
 
         }
-
-        www.Dispose();
     }
 
     private void Start()
