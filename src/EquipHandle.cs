@@ -222,8 +222,8 @@ public class EquipHandle : MonoBehaviour
 
     public void ChangeGender()
     {
-        // Only the male parts are switched off here. The female parts are shown by BaseParts on
-        // the next equip.
+        // The parts of the other gender are switched off here. The chosen gender's parts are shown
+        // by BaseParts on the next equip.
         if (female)
         {
             // Change to Female
@@ -240,6 +240,22 @@ public class EquipHandle : MonoBehaviour
             maleEyebrows.SetActive(false);
 
 
+        }
+        else
+        {
+            // Change to Male
+            femaleLegs.SetActive(false);
+            femaleTorso.SetActive(false);
+            femaleHead.SetActive(false);
+            femaleTopArm.SetActive(false);
+            femaleBotArm.SetActive(false);
+            femaleUndergarment.SetActive(false);
+            femaleEyeballs.SetActive(false);
+            femalePupils1.SetActive(false);
+            femalePupils2.SetActive(false);
+            femaleEyebrows.SetActive(false);
+            femaleEyelash.SetActive(false);
+            femaleShirt.SetActive(false);
         }
     }
 
@@ -455,11 +471,10 @@ public class EquipHandle : MonoBehaviour
                     // Gloves
                     if(gloves != null)
                     {
-                        // Gloves are assumed to have both idle and shoot children here, because
-                        // neither is checked for null.
-                        if(gloves.shoot.activeSelf == false)
+                        // Gloves without a shoot child, such as rings, keep their one pose.
+                        if(gloves.shoot != null && gloves.shoot.activeSelf == false)
                         {
-                            gloves.idle.SetActive(false);
+                            if (gloves.idle != null) gloves.idle.SetActive(false);
                             gloves.shoot.SetActive(true);
                         }
                     }
@@ -517,10 +532,10 @@ public class EquipHandle : MonoBehaviour
                     // Gloves
                     if (gloves != null)
                     {
-                        if(gloves.idle.activeSelf == false)
+                        if(gloves.idle != null && gloves.idle.activeSelf == false)
                         {
                             gloves.idle.SetActive(true);
-                            gloves.shoot.SetActive(false);
+                            if (gloves.shoot != null) gloves.shoot.SetActive(false);
                         }
                     }
 
@@ -578,9 +593,9 @@ public class EquipHandle : MonoBehaviour
                     // Gloves
                     if (gloves != null)
                     {
-                        if (gloves.shoot.activeSelf == false)
+                        if (gloves.shoot != null && gloves.shoot.activeSelf == false)
                         {
-                            gloves.idle.SetActive(false);
+                            if (gloves.idle != null) gloves.idle.SetActive(false);
                             gloves.shoot.SetActive(true);
                         }
                     }
@@ -641,10 +656,10 @@ public class EquipHandle : MonoBehaviour
                     // Gloves
                     if(gloves != null)
                     {
-                        if(gloves.idle.activeSelf == false)
+                        if(gloves.idle != null && gloves.idle.activeSelf == false)
                         {
                             gloves.idle.SetActive(true);
-                            gloves.shoot.SetActive(false);
+                            if (gloves.shoot != null) gloves.shoot.SetActive(false);
                         }
                     }
 
@@ -742,10 +757,10 @@ public class EquipHandle : MonoBehaviour
             if (gloves == wd)
             {
                 // Unequip
-                if (gloves.shoot.activeSelf == true)
+                if (gloves.shoot != null && gloves.shoot.activeSelf == true)
                 {
                     gloves.shoot.SetActive(false);
-                    gloves.idle.SetActive(true);
+                    if (gloves.idle != null) gloves.idle.SetActive(true);
                 }
 
                 gloves.baseObj.SetActive(false);
@@ -761,7 +776,7 @@ public class EquipHandle : MonoBehaviour
                     if (gloves.shoot.activeSelf == true)
                     {
                         gloves.shoot.SetActive(false);
-                        gloves.idle.SetActive(true);
+                        if (gloves.idle != null) gloves.idle.SetActive(true);
                         gloves.baseObj.SetActive(false);
                         UnequipCheck(gloves);
                     }
@@ -792,10 +807,10 @@ public class EquipHandle : MonoBehaviour
                 wd.baseObj.SetActive(true);
                 gloves = wd;
 
-                if (weapons.gun == true)
+                if (weapons.gun == true && wd.shoot != null)
                 {
                     // Equip Shoot
-                    wd.idle.SetActive(false);
+                    if (wd.idle != null) wd.idle.SetActive(false);
                     wd.shoot.SetActive(true);
                 }
             }
@@ -1906,6 +1921,9 @@ public class EquipHandle : MonoBehaviour
             glasses = null;
             teeth = null;
             familiar = null;
+            nose = null;
+            earrings = null;
+            body = null;
         }
 
         // These four steps run in this order on every equip: visibility first, then the stand
@@ -3195,8 +3213,7 @@ public class EquipHandle : MonoBehaviour
                 }
             }
 
-            // Unlike the male branch, there is no else branch when no hat is worn, so the
-            // dumb-head parts keep whatever state they already had.
+            // As in the male branch, the dumb-head parts are switched off when no hat is worn.
             if (hat != null)
             {
                 if (hat.dumbHead == true)
@@ -3217,6 +3234,12 @@ public class EquipHandle : MonoBehaviour
                     femalePupils1.SetActive(true);
                     femalePupils2.SetActive(true);
                 }
+            }
+            else
+            {
+                femaleDumb.SetActive(false);
+                femaleDumbPupils1.SetActive(false);
+                femaleDumbPupils2.SetActive(false);
             }
 
             /////////////
@@ -4627,7 +4650,7 @@ public class EquipHandle : MonoBehaviour
                         gloves.baseObj.SetActive(false);
                         UnequipCheck(gloves);
                     }
-                    if (legs == true)
+                    else if (legs == true)
                     {
                         gloves.baseObj.SetActive(false);
                         UnequipCheck(gloves);
@@ -4707,7 +4730,10 @@ public class EquipHandle : MonoBehaviour
                 femaleDumb.SetActive(false);
                 ghostDumb.SetActive(false);
                 purpleGhostHead.SetActive(false);
+                blueGhostDumb.SetActive(false);
+                purpleGhostDumb.SetActive(false);
                 orangeGhostHead.SetActive(false);
+                orangeGhostDumb.SetActive(false);
             }
             if (torso == true)
             {

@@ -121,6 +121,12 @@ public class WearablesButtons : MonoBehaviour
                     {
                         IronSource.Agent.showInterstitial(placementId);
                     }
+                    else
+                    {
+                        // No ad can be shown now: render as when none was loaded.
+                        renderCam.backgroundColor = Camera.main.backgroundColor;
+                        renderCam.GetComponent<WearablesRender>().CaptureScreenshot();
+                    }
                 } else
                 {
                     renderCam.backgroundColor = Camera.main.backgroundColor;
@@ -133,6 +139,12 @@ public class WearablesButtons : MonoBehaviour
             renderCam.backgroundColor = Camera.main.backgroundColor;
             renderCam.GetComponent<WearablesRender>().CaptureScreenshot();
         }
+    }
+
+    void OnDestroy()
+    {
+        IronSourceEvents.onInterstitialAdReadyEvent -= InterstitialAdReadyEvent;
+        IronSourceEvents.onInterstitialAdOpenedEvent -= InterstitialAdOpenedEvent;
     }
 
     void InterstitialAdReadyEvent()

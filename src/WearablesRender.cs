@@ -78,15 +78,16 @@ public class WearablesRender : MonoBehaviour
             folder += "/PWToolsScreenshots";
             Directory.CreateDirectory(folder);
 
-            // count number of files of specified format in folder
+            // count number of files of specified format in folder (never below this run's own count,
+            // as a file may still be being written)
             string mask = string.Format("*.{2}", width, height, format.ToString().ToLower());
             // Only the format placeholder {2} is used in the mask, so width and height do not
             // affect the count.
-            counter = Directory.GetFiles(folder, mask, SearchOption.TopDirectoryOnly).Length;
+            counter = Math.Max(counter, Directory.GetFiles(folder, mask, SearchOption.TopDirectoryOnly).Length);
         }
 
-        // use the current date and time for the file name
-        var filename = string.Format("{0}/Player_{3}.{4}", folder, width, height, DateTime.Now.ToString("yyyyMMdd_HHmmss"), format.ToString().ToLower());
+        // use the current date and time and the counter for the file name
+        var filename = string.Format("{0}/Player_{3}_{5}.{4}", folder, width, height, DateTime.Now.ToString("yyyyMMdd_HHmmss"), format.ToString().ToLower(), counter);
 
         // up counter for next call
         ++counter;
@@ -196,9 +197,10 @@ public class WearablesRender : MonoBehaviour
             // cleanup if needed
             if (optimizeForManyScreenshots == false)
             {
-                // Destroying the texture and clearing the references makes the next capture create
+                // Destroying both textures and clearing the references makes the next capture create
                 // them again.
                 Destroy(renderTexture);
+                Destroy(screenShot);
                 renderTexture = null;
                 screenShot = null;
             }

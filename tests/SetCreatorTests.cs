@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using StandIn;
 using TMPro;
@@ -81,7 +83,7 @@ namespace Tests
             string dir = Path.Combine(Pictures, "PWToolsScreenshots");
             Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(dir).Select(f => new FileInfo(f).Length).FirstOrDefault() == 17 + 2880 * 2160 * 3, 10000));
             string file = Directory.GetFiles(dir).Single();
-            Assert.Matches(@"/Player_\d{8}_\d{6}\.ppm$", file);
+            Assert.Matches(@"/Player_\d{8}_\d{6}_0\.ppm$", file);
             Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Notice(Clone)").text);
             Assert.Equal(0xFF, File.ReadAllBytes(file)[17]);
         }
@@ -157,6 +159,98 @@ namespace Tests
             Assert.Equal(new[] { "Top Hat", "Cowboy Hat", "Party Hat" }, names.TakeLast(3));
             Assert.DoesNotContain("Wooden Sword", names);
             Assert.DoesNotContain("Sneakers", names);
+        }
+
+        [Theory]
+        [InlineData("Gloves Tab,Ghost Ring,Ghost Ring", "maleHead", "gloves_ghost,ghostHead")]
+        [InlineData("Weapons Tab,Laser Gun,Gloves Tab,Ghost Ring", "gloves_ghost,ghostTopArmShoot,weapon_laser", "maleTopArmShoot")]
+        [InlineData("Gloves Tab,Ghost Ring,Weapons Tab,Laser Gun", "gloves_ghost,ghostTopArmShoot,weapon_laser", "maleTopArmShoot")]
+        [InlineData("Gloves Tab,Ghost Ring,Overalls Tab,Overalls", "overalls_denim", "gloves_ghost,ghostTorso,maleTorso,maleLegs")]
+        public void AGhostRingWithoutPoseChildrenComesOnAndOff(string clicks, string shown, string hidden)
+        {
+            Start(2);
+            Run("click Male");
+            Run(clicks.Split(',').Select(c => $"click \"{c}\"").ToArray());
+            Assert.All(shown.Split(','), o => Assert.True(On(o), o));
+            Assert.All(hidden.Split(','), o => Assert.False(On(o), o));
+        }
+
+        [Fact]
+        public void SwitchingBackToMaleHidesTheFemaleBody()
+        {
+            Start(2);
+            Run("click Female");
+            var eh = Find<EquipHandle>("Equip");
+            eh.female = false;
+            eh.ChangeGender();
+            Run("click \"Top Hat\"");
+            Assert.True(On("maleHead") && On("maleTorso"));
+            Assert.False(On("femaleHead") || On("femaleTorso") || On("femaleShirt"));
+        }
+
+        [Fact]
+        public void TakingOffAFemaleDumbHeadHatBringsBackTheHead()
+        {
+            Start(2);
+            Run("click Female", "click \"Dunce Cap\"");
+            Assert.True(On("femaleDumb"));
+            Assert.False(On("femaleHead"));
+            Run("click \"Dunce Cap\"");
+            Assert.True(On("femaleHead"));
+            Assert.False(On("femaleDumb"));
+        }
+
+        /// <summary>Makes captures small (and so quick), renders as the clicks say, then waits until <paramref name="n"/> full screenshots are written.</summary>
+        string[] Shots(int n, params string[] clicks)
+        {
+            var render = Find<WearablesRender>("Render Camera");
+            render.captureWidth = render.captureHeight = 4;
+            Run(clicks);
+            string dir = Path.Combine(Pictures, "PWToolsScreenshots");
+            Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(dir).Count(f => new FileInfo(f).Length == 11 + 4 * 4 * 3) == n, 5000));
+            return Directory.GetFiles(dir);
+        }
+
+        [Fact]
+        public void TwoRendersInOneSecondWriteTwoFiles()
+        {
+            Start(2);
+            Assert.Equal(2, Shots(2, "click Male", "click Render", "click Render").Length);
+        }
+
+        [Fact]
+        public void RenderWithoutKeepingTexturesFreesBoth()
+        {
+            Start(2);
+            var render = Find<WearablesRender>("Render Camera");
+            Shots(1, "click Male", "click Render");
+            var shot = (Texture2D)Host.Get(render, "screenShot");
+            render.optimizeForManyScreenshots = false;
+            Shots(2, "click Render", "frames 1");
+            Assert.True(shot == null);
+        }
+
+        static Delegate[] Handlers(string e) => ((Delegate)typeof(IronSourceEvents).GetField(e, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))?.GetInvocationList() ?? new Delegate[0];
+
+        [Fact]
+        public void OnAndroidRenderCapturesWhenTheAdOnceReadyCannotBeShown()
+        {
+            Host.Platform = RuntimePlatform.Android;
+            Start(2);
+            Run("click Male");
+            Host.Set(Find<WearablesButtons>("Wearables Buttons"), "adsAvailable", true);
+            Player.Commands.Click("Render"); // no frame: on Android the capture would write under /storage
+            Assert.True((bool)Host.Get(Find<WearablesRender>("Render Camera"), "captureScreenshot"));
+        }
+
+        [Fact]
+        public void ReloadingTheSetCreatorOnAndroidLeavesOneAdHandler()
+        {
+            Host.Platform = RuntimePlatform.Android;
+            Start(2);
+            Run("click Male", "click Clear", "click Yes", "frames 2", "click Male");
+            Assert.Single(Handlers("onInterstitialAdOpenedEvent"), h => h.Target is WearablesButtons);
+            Assert.Single(Handlers("onInterstitialAdReadyEvent"), h => h.Target is WearablesButtons);
         }
     }
 }

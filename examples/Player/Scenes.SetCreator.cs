@@ -36,6 +36,7 @@ namespace Player
             db.hat.Add(Item(ch, "Top Hat", "hat_top", w => w.hat = true));
             db.hat.Add(Item(ch, "Party Hat", "hat_party", w => w.hat = true));
             db.hat.Add(Item(ch, "Cowboy Hat", "hat_cowboy", w => w.hat = true));
+            db.hat.Add(Item(ch, "Dunce Cap", "hat_dunce", w => w.hat = w.dumbHead = true));
             db.pants.Add(Item(ch, "Blue Jeans", "pants_jeans", w => w.pants = true));
             db.shoes.Add(Item(ch, "Sneakers", "shoes_sneakers", w => w.shoes = true));
             db.shirt.Add(Item(ch, "Plain Tee", "shirt_tee", w =>
@@ -45,6 +46,8 @@ namespace Player
                 w.fIdle = Part(w.baseObj.transform, "shirt_tee_fIdle"); w.fShoot = Part(w.baseObj.transform, "shirt_tee_fShoot");
             }));
             db.shirt.Add(Item(ch, "Electric Shirt", "shirt_electric", w => { w.shirt = w.isEPWR = w.torso = true; w.idle = Part(w.baseObj.transform, "shirt_electric_idle"); }));
+            db.overalls.Add(Item(ch, "Overalls", "overalls_denim", w => w.bottom_Item = w.torso = w.legs = true));
+            db.gloves.Add(Item(ch, "Ghost Ring", "gloves_ghost", w => w.gloves = true));
             db.back.Add(Item(ch, "Angel Wings", "back_wings", w => w.back = true));
             db.masks.Add(Item(ch, "Knight Helmet", "mask_knight", w => w.mask = w.head = w.eyeball = w.pupils = true));
             db.weapons.Add(Item(ch, "Laser Gun", "weapon_laser", w => { w.weapons = w.gun = true; w.ewpr = Part(ch, "weapon_laser_epwr"); }));
