@@ -63,6 +63,7 @@ public partial class Calculator : MonoBehaviour
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2((h / (9 + notch)) * 2 + 10, h / (9 + notch));
             for (int i = 0; i < fishIcons.Count; i++)
             {
+                fishIcons[i].SetActive(true);
                 RectTransform icon = fishIcons[i].GetComponent<RectTransform>();
                 // Even icons are drawn at half size, shifted right by half their width. Odd icons
                 // are drawn at half size and mirrored through the negative x scale.
@@ -84,6 +85,7 @@ public partial class Calculator : MonoBehaviour
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2((h / (8 + notch)) * 2 + 10, h / (8 + notch));
             for (int i = 0; i < fishIcons.Count; i++)
             {
+                fishIcons[i].SetActive(true);
                 RectTransform icon = fishIcons[i].GetComponent<RectTransform>();
                 if (i % 2 == 0)
                 {
@@ -101,6 +103,10 @@ public partial class Calculator : MonoBehaviour
         {
             grid.cellSize = new Vector2(h / (7 + notch), h / (7 + notch));
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2((h / (7 + notch)) * 2 + 10, h / (7 + notch));
+            for (int i = 0; i < fishIcons.Count; i++)
+            {
+                fishIcons[i].SetActive(true);
+            }
         }
 
         // btn00 is centred horizontally between btn8 and btn9 and aligned vertically with btn0.

@@ -264,6 +264,7 @@ public class Menu : MonoBehaviour
 
         if (!Directory.Exists(plannerPath))
         {
+            CreateCustom();
             return;
         }
 
@@ -519,6 +520,13 @@ public class Menu : MonoBehaviour
     }
     
     //Ads
+
+    void OnDestroy()
+    {
+        IronSourceEvents.onSdkInitializationCompletedEvent -= SdkInitializationCompletedEvent;
+        IronSourceEvents.onInterstitialAdReadyEvent -= InterstitialAdReadyEvent;
+        IronSourceEvents.onInterstitialAdOpenedEvent -= InterstitialAdOpenedEvent;
+    }
 
     void InterstitialAdReadyEvent()
     {

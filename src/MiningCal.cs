@@ -93,6 +93,7 @@ public class MiningCal : MonoBehaviour
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2(safeHeight / (9 + ratio) * 2 + 10, safeHeight / (9 + ratio));
             for (int i = 0; i < gemIcons.Count; i++)
             {
+                gemIcons[i].SetActive(true);
                 // Even-index icons are shown at half size and shifted right by half their width;
                 // odd-index icons are mirrored horizontally with a negative X scale and placed at
                 // the origin.
@@ -114,6 +115,7 @@ public class MiningCal : MonoBehaviour
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2(safeHeight / (8 + ratio) * 2 + 10, safeHeight / (8 + ratio));
             for (int i = 0; i < gemIcons.Count; i++)
             {
+                gemIcons[i].SetActive(true);
                 if (i % 2 == 0)
                 {
                     gemIcons[i].GetComponent<RectTransform>().localScale = new Vector2(0.5f, 0.5f);
@@ -128,10 +130,14 @@ public class MiningCal : MonoBehaviour
         }
         else
         {
-            // The widest layout leaves the gem icons as they are, so any state set by a narrower
-            // layout stays in place.
+            // The widest layout shows the gem icons again but leaves their scale and position as
+            // they are, so any size set by a narrower layout stays in place.
             grid.cellSize = new Vector2(safeHeight / (7 + ratio), safeHeight / (7 + ratio));
             btn00.GetComponent<RectTransform>().sizeDelta = new Vector2(safeHeight / (7 + ratio) * 2 + 10, safeHeight / (7 + ratio));
+            for (int i = 0; i < gemIcons.Count; i++)
+            {
+                gemIcons[i].SetActive(true);
+            }
         }
 
         // Puts the "00" key halfway between the X positions of keys 8 and 9, on the same row as

@@ -64,7 +64,8 @@ public class PanelHandler : MonoBehaviour
 
     IEnumerator ClosingAnimation(GameObject obj, GameObject full)
     {
-        //Panel closing animation
+        //Panel closing animation (first hide one that a newer click stopped midway)
+        closingPanel.SetActive(false);
         if (current != "home")
         {
             closingPanel.SetActive(false);
@@ -113,6 +114,7 @@ public class PanelHandler : MonoBehaviour
         calculatorPanel2.SetActive(false);
         aboutPanel.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(null, null));
 
         current = "home";
@@ -137,6 +139,7 @@ public class PanelHandler : MonoBehaviour
         calculatorPanel2.SetActive(false);
         aboutPanel.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(plannerPanel, plannerFullPanel));
 
         current = "planner";
@@ -161,6 +164,7 @@ public class PanelHandler : MonoBehaviour
         calculatorPanel2.SetActive(false);
         aboutPanel.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(setPanel, setFullPanel));
 
         current = "set";
@@ -185,6 +189,7 @@ public class PanelHandler : MonoBehaviour
         aboutPanel.SetActive(false);
         calculatorPanel2.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(calculatorPanel, calculatorFullPanel));
 
         current = "calculator";
@@ -220,6 +225,7 @@ public class PanelHandler : MonoBehaviour
         aboutPanel.SetActive(false);
         calculatorPanel.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(calculatorPanel2, calculatorFullPanel2));
 
         current = "calculator2";
@@ -254,6 +260,7 @@ public class PanelHandler : MonoBehaviour
         calculatorPanel.SetActive(false);
         plannerPanel.SetActive(false);
 
+        StopAllCoroutines();
         StartCoroutine(ClosingAnimation(aboutPanel, aboutFullPanel));
 
         setPanel.SetActive(false);
@@ -283,6 +290,12 @@ public class PanelHandler : MonoBehaviour
     }
 
     //Ads
+
+    void OnDestroy()
+    {
+        IronSourceEvents.onInterstitialAdReadyEvent -= InterstitialAdReadyEvent;
+        IronSourceEvents.onInterstitialAdOpenedEvent -= InterstitialAdOpenedEvent;
+    }
 
     void InterstitialAdReadyEvent()
     {

@@ -61,8 +61,8 @@ public class PlannerSlot : MonoBehaviour
             try
             {
                 //Open the binary file
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                System.IO.FileStream stream = new System.IO.FileStream(backupDirectory + "/" + transform.parent.name + ".pwt", System.IO.FileMode.Open);
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new PlannerBinder() };
+                using System.IO.FileStream stream = new System.IO.FileStream(backupDirectory + "/" + transform.parent.name + ".pwt", System.IO.FileMode.Open);
 
                 //Deserialize the world data
                 WorldData data = formatter.Deserialize(stream) as WorldData;
@@ -84,7 +84,7 @@ public class PlannerSlot : MonoBehaviour
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/Temp";
                 }
 
                 try
@@ -127,7 +127,7 @@ public class PlannerSlot : MonoBehaviour
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/Temp";
                 }
 
                 //Get the path of world
@@ -211,7 +211,7 @@ public class PlannerSlot : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
+            backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
         }
         
         //Sub Directory

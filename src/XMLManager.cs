@@ -41,7 +41,7 @@ public class XMLManager : MonoBehaviour
         {
             using (FileStream stream = new FileStream(file, FileMode.Open))
             {
-                data = new BinaryFormatter().Deserialize(stream);
+                data = new BinaryFormatter { Binder = new PlannerBinder() }.Deserialize(stream);
             }
         }
         catch (Exception)

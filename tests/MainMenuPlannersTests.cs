@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using StandIn;
 using TMPro;
 using Unity.Services.RemoteConfig;
@@ -31,6 +33,35 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(DataDir, "old", "OLD.xml")) && !File.Exists(Path.Combine(DataDir, "OLD.xml")));
             Assert.Equal(new[] { "Example.png", "Example1.png", "readme.txt" },
                 Directory.GetFiles(Path.Combine(DataDir, "Custom")).Select(Path.GetFileName).OrderBy(f => f));
+        }
+
+        [Serializable]
+        public class Other { public static int Built; [OnDeserialized] void Done(StreamingContext c) => Built++; }
+
+        [Fact]
+        public void AFileHoldingAnotherTypeIsReadAsUnreadable()
+        {
+            Other.Built = 0;
+            Write("ALPHA", new Other());
+            Start();
+            Assert.Equal("Temp", Thumb("ALPHA").name);
+            Run("click ALPHA/Image", "frames 2");
+            Assert.Contains(Output, l => l.StartsWith("Could not read"));
+            Assert.Equal(0, Other.Built);
+        }
+
+        [Fact]
+        public void OnIPhoneAPlannerShowsItsThumbnailAndDeletes()
+        {
+            Host.Platform = RuntimePlatform.IPhonePlayer;
+            string dir = Path.Combine(Application.persistentDataPath, "PW Tools Data");
+            Directory.CreateDirectory(dir);
+            using (var fs = File.Create(Path.Combine(dir, "ALPHA.pwt"))) new BinaryFormatter().Serialize(fs, new WorldData { tempImg = Png(4, 2) });
+            Start();
+            Assert.Equal(4, Thumb("ALPHA").texture.width);
+            Run("click ALPHA/Delete", "click Yes");
+            Assert.Equal("", Names("Grid"));
+            Assert.False(File.Exists(Path.Combine(dir, "ALPHA.pwt")));
         }
 
         [Fact]

@@ -32,6 +32,17 @@ namespace Tests
         }
 
         [Fact]
+        public void HomeDuringAPanelsClosingStaysHome()
+        {
+            Start();
+            Run("click Planner", "wait 1", "click Set", "click Home", "wait 1");
+            Assert.All(Pages, p => Assert.False(Find(p).activeSelf));
+            Assert.True(Find("Title").activeSelf);
+            Run("click Set", "wait 1", "click Home", "click About", "wait 1");
+            Assert.True(Find("About Panel").activeSelf && !Find("Closing Panel").activeSelf);
+        }
+
+        [Fact]
         public void LinksPrintTheirAddressAndQuitEndsThePlayer()
         {
             Start();
