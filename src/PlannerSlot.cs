@@ -74,17 +74,17 @@ public class PlannerSlot : MonoBehaviour
                 tex.LoadImage(imageData);
                 tex.filterMode = FilterMode.Point;
 
-                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/Temp");
+                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/temp");
 
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
                 }
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
-                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
                 }
 
                 try
@@ -117,17 +117,17 @@ public class PlannerSlot : MonoBehaviour
             }
             catch
             {
-                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/Temp");
+                backupDirectory = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data/temp");
 
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
                 }
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
                 {
-                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/Temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
                 }
 
                 //Get the path of world

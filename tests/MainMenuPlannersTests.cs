@@ -204,8 +204,8 @@ namespace Tests
             Write("OLD", new BlockList());
             if (oldThumbnail)
             {
-                Directory.CreateDirectory(Path.Combine(DataDir, "Temp"));
-                File.WriteAllBytes(Path.Combine(DataDir, "Temp", "OLD.png"), Png(5, 5));
+                Directory.CreateDirectory(Path.Combine(DataDir, "temp"));
+                File.WriteAllBytes(Path.Combine(DataDir, "temp", "OLD.png"), Png(5, 5));
             }
             Start();
             Assert.Equal(oldThumbnail ? 5 : 32, Thumb("OLD").texture.width);
