@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 
 /// <summary>
@@ -85,7 +86,6 @@ public class ToPNG : MonoBehaviour {
     private string uniqueFilename(int width, int height)
     {
         // if folder not specified by now use a good default
-        folder = null;
         if (folder == null || folder.Length == 0)
         {
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures);
@@ -112,7 +112,7 @@ public class ToPNG : MonoBehaviour {
         }
 
         //ID = World name + Date
-        string fileLocation = string.Format("{0}/" + manager.world + "_{3}.{4}", folder, width, height, System.DateTime.Now.ToString("yyyyMMdd_HHmmss"), format.ToString().ToLower());
+        string fileLocation = string.Format("{0}/{5}_{3}.{4}", folder, width, height, System.DateTime.Now.ToString("yyyyMMdd_HHmmss"), format.ToString().ToLower(), manager.world);
         counter++;
 
         return fileLocation;
@@ -216,10 +216,10 @@ public class ToPNG : MonoBehaviour {
             }
             else
             {
-                // PPM header: binary RGB, width, height, max value 255, then the RGB24 bytes.
+                // PPM header: binary RGB, width, height, max value 255, then the RGB24 rows, top first.
                 string headerStr = string.Format("P6\n{0} {1}\n255\n", rect.width, rect.height); 
                 fileHeader = System.Text.Encoding.ASCII.GetBytes(headerStr);
-                fileData = screenShot.GetRawTextureData();
+                fileData = RawTopDown();
             }
 
             // create file and write optional header with image bytes
@@ -294,6 +294,17 @@ public class ToPNG : MonoBehaviour {
                 }
             }
         }
+    }
+
+    // The texture's rows run bottom-up; PPM stores the top row first.
+    byte[] RawTopDown()
+    {
+        byte[] raw = screenShot.GetRawTextureData();
+        byte[] rows = new byte[raw.Length];
+        int row = (int)rect.width * 3;
+        for (int y = 0; y < (int)rect.height; y++)
+            System.Array.Copy(raw, y * row, rows, rows.Length - (y + 1) * row, row);
+        return rows;
     }
 
     IEnumerator DestroyObject(GameObject obj)
@@ -383,7 +394,7 @@ public class ToPNG : MonoBehaviour {
         {
             string headerStr = string.Format("P6\n{0} {1}\n255\n", rect.width, rect.height);
             fileHeader = System.Text.Encoding.ASCII.GetBytes(headerStr);
-            fileData = screenShot.GetRawTextureData();
+            fileData = fileHeader.Concat(RawTopDown()).ToArray();
         }
 
         if (hideGameObject != null)

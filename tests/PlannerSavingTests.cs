@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using StandIn;
 using TMPro;
@@ -59,13 +60,17 @@ namespace Tests
             return files;
         }
 
-        [Fact]
-        public void Screenshot()
+        // A thumbnail made after a screenshot is again thumbnail-sized.
+        [Theory]
+        [InlineData("mine")]
+        [InlineData("a{b}")]
+        public void Screenshot(string world)
         {
-            Start(1);
+            Start();
+            Run("click Planner", "wait 1", "click New", "type Name " + world, "click Create", "frames 2");
             Run("click Menu", "click \"Night Button\"", "click Save", "click Screenshot");
             string file = Shots().Single();
-            Assert.Matches(@"^world1_\d{8}_\d{6}\.png$", Path.GetFileName(file));
+            Assert.Matches(@"^" + Regex.Escape(world.ToUpper()) + @"_\d{8}_\d{6}\.png$", Path.GetFileName(file));
             Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Screenshot Notice(Clone)").text);
             var image = new Texture2D(2, 2);
             for (int i = 0; i < 100 && !image.LoadImage(File.ReadAllBytes(file)); i++) Thread.Sleep(100);
@@ -76,6 +81,20 @@ namespace Tests
             Assert.Equal((false, true, true, true), (Find("Night Render").activeSelf, Find("Background").activeSelf, Find("Night").activeSelf, Find("Brush").activeSelf));
             Run("wait 2");
             Assert.Null(Host.Named("Screenshot Notice(Clone)"));
+            Run("click Save");
+            Assert.True(image.LoadImage(Read<WorldData>(world.ToUpper()).tempImg));
+            Assert.Equal(1440, image.width);
+        }
+
+        [Fact]
+        public void PpmThumbnailHasItsHeader()
+        {
+            Start(1);
+            Find<ToPNG>("Render Camera").format = ToPNG.Format.PPM;
+            Run("click Menu", "click Save");
+            byte[] image = Read<WorldData>("world1").tempImg;
+            Assert.Equal("P6\n1440 1080\n255\n".Length + 1440 * 1080 * 3, image.Length);
+            Assert.StartsWith("P6\n1440 1080\n255\n", System.Text.Encoding.ASCII.GetString(image, 0, 20));
         }
 
         [Theory]

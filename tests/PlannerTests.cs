@@ -183,5 +183,27 @@ namespace Tests
             Run("scroll 1 \"Scroll Zoom\"");
             Assert.Equal(28, Cam.orthographicSize);
         }
+
+        // Zooming out by a step at the grid's left limit keeps the view's left edge on the grid's.
+        [Theory]
+        [InlineData("key -")]
+        [InlineData("scroll -1 \"Scroll Zoom\"")]
+        [InlineData("pinch")]
+        public void ZoomOutAtTheSideKeepsTheViewOnTheGrid(string zoomOut)
+        {
+            Start(1);
+            Run("hold left", "frames 100", "release left");
+            Assert.Equal(-39.5f, Cam.ViewportToWorldPoint(Vector3.zero).x, 3);
+            if (zoomOut == "pinch")
+            {
+                StandIn.Host.Platform = RuntimePlatform.Android;
+                StandIn.Host.Touches = new[] { new Touch { position = new Vector2(140, 500), deltaPosition = new Vector2(40, 0), phase = TouchPhase.Moved },
+                    new Touch { position = new Vector2(260, 500), deltaPosition = new Vector2(-40, 0), phase = TouchPhase.Moved } };
+                zoomOut = "frames 1";
+            }
+            Run(zoomOut);
+            Assert.Equal(12f, Cam.orthographicSize);
+            Assert.Equal(-39.5f, Cam.ViewportToWorldPoint(Vector3.zero).x, 3);
+        }
     }
 }

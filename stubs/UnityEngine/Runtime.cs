@@ -34,8 +34,8 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition => Host.MousePosition;
         public static Vector2 mouseScrollDelta => Host.ScrollDelta;
-        public static int touchCount => 0;
-        public static Touch GetTouch(int i) => throw new ArgumentException("Index out of bounds.");
+        public static int touchCount => Host.Touches.Length;
+        public static Touch GetTouch(int i) => i >= 0 && i < touchCount ? Host.Touches[i] : throw new ArgumentException("Index out of bounds.");
         public static bool GetKey(KeyCode k) => Host.held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => Host.down.Contains(k);
         public static bool GetKeyDown(string name) => GetKeyDown(KeyNames.Parse(name));
