@@ -212,7 +212,7 @@ public class Brush : MonoBehaviour
     #region Setting Up Brush
     /// <summary>
     /// Leaves brush mode completely. Every child (markers, highlight, previews) and the cursor
-    /// template are destroyed, and the corners go back to zero.
+    /// template are destroyed, the corners go back to zero and the area is emptied.
     /// </summary>
     public void Reset()
     {
@@ -242,6 +242,10 @@ public class Brush : MonoBehaviour
         // corner is set. The same-cell checks compare against these values.
         position1 = Vector2.zero;
         position2 = Vector2.zero;
+        // Min above max: an Accept before both corners replaces nothing, and the next area always
+        // differs from this one, so Update builds its preview.
+        minPos = Vector2.one;
+        maxPos = Vector2.zero;
         foreach (var item in allBtns)
         {
             item.interactable = true;
@@ -271,7 +275,9 @@ public class Brush : MonoBehaviour
                     rend.sortingOrder = 18; //moving it above checkpoints (on top)
                     highTemp.transform.position = new Vector2(i, minPos.y);
                 }
-                for (float i = minPos.x; i <= maxPos.x; i++)
+                // On a one-row (or one-column) area the second row (or column) would repeat the
+                // first one's cells, and Accept would place those pieces twice.
+                for (float i = minPos.x; i <= maxPos.x && maxPos.y != minPos.y; i++)
                 {
                     GameObject highTemp = new GameObject("Temp " + bs.item.name);  //creating empty object to represent spot of highlight
                     highTemp.transform.parent = this.transform;
@@ -291,7 +297,7 @@ public class Brush : MonoBehaviour
                     rend.sortingOrder = 18; //moving it above checkpoints (on top)
                     highTemp.transform.position = new Vector2(minPos.x, i);
                 }
-                for (float i = minPos.y + 1; i <= maxPos.y - 1; i++)
+                for (float i = minPos.y + 1; i <= maxPos.y - 1 && maxPos.x != minPos.x; i++)
                 {
                     GameObject highTemp = new GameObject("Temp " + bs.item.name);  //creating empty object to represent spot of highlight
                     highTemp.transform.parent = this.transform;
@@ -365,7 +371,8 @@ public class Brush : MonoBehaviour
                         checker = !checker;
                     }
                 }
-                for (float i = minPos.y + 1; i <= maxPos.y - 1; i++)
+                // As in the plain outline, a one-column or one-row area skips the repeated ones.
+                for (float i = minPos.y + 1; i <= maxPos.y - 1 && maxPos.x != minPos.x; i++)
                 {
                     if (checker == true)
                     {
@@ -383,7 +390,7 @@ public class Brush : MonoBehaviour
                         checker = !checker;
                     }
                 }
-                for (float i = minPos.x; i <= maxPos.x; i++)
+                for (float i = minPos.x; i <= maxPos.x && maxPos.y != minPos.y; i++)
                 {
                     if (checker == true)
                     {
@@ -924,12 +931,13 @@ public class Brush : MonoBehaviour
                         }
                         catch
                         {
-                            // Same column as the loop above. Cells already placed are skipped
-                            // through addedPoints4.
-                            for (float j = BottomRightPoints3[i].y; j <= TopRightPoints3[i].y; j++)
+                            // Rounding gave the bottom edge more points than the top one: the column
+                            // runs up to the top edge's last point, the right corner. Cells already
+                            // placed are skipped through addedPoints4.
+                            for (float j = BottomRightPoints3[i].y; j <= TopRightPoints3[TopRightPoints3.Count - 1].y; j++)
                             {
                                 bool foundIt = false;
-                                Vector2 pts = new(TopRightPoints3[i].x, j);
+                                Vector2 pts = new(TopRightPoints3[TopRightPoints3.Count - 1].x, j);
                                 try
                                 {
                                     foreach (var point in addedPoints4)
@@ -1080,8 +1088,11 @@ public class Brush : MonoBehaviour
         List<Vector2> testP = new List<Vector2>();
 
         // The step is 1/number. Larger numbers mean denser sampling, so fewer cells are skipped on
-        // steep lines. Float accumulation can make the last sample fall just short of 1. Middle is
-        // still reached when rounding lands on it.
+        // steep lines. A thin area makes the callers' count too small, zero or negative (a negative
+        // step never ends the loop), so it is at least the cells the line crosses. Float
+        // accumulation can make the last sample fall just short of 1. Middle is still reached when
+        // rounding lands on it.
+        number = Math.Max(number, Math.Max(math.abs(middle.x - start.x), math.abs(middle.y - start.y)));
         for (float i = 0; i <= 1; i += 1 / number)
         {
             Vector2 tes = Vector2.Lerp(start, middle, i);

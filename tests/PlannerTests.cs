@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -104,9 +106,15 @@ namespace Tests
             Run("cell 1 1", "cell 3 2", "click Filled", "click Accept");
             Assert.False(Find<Brush>("Brush").brush);
             Assert.False(Find("Brush Settings").activeSelf);
-            Assert.Equal("Oil Lantern@2,2 | Stone Block@1,1 | Stone Block@1,2 | Stone Block@2,1 | Stone Block@2,2 | Stone Block@3,1 | Stone Block@3,2", Placed());
+            string stones = "Oil Lantern@2,2 | Stone Block@1,1 | Stone Block@1,2 | Stone Block@2,1 | Stone Block@2,2 | Stone Block@3,1 | Stone Block@3,2";
+            Assert.Equal(stones, Placed());
             Undo();
             Assert.Equal("Oil Lantern@2,2 | Soil Block@1,1", Placed());
+            // The next stroke starts with no area: an early Accept replaces nothing, the same corners preview again.
+            Run("click \"Brush Button\"", "click Accept");
+            Assert.Equal("Oil Lantern@2,2 | Soil Block@1,1", Placed());
+            Run("click \"Brush Button\"", "cell 1 1", "cell 3 2", "click Accept");
+            Assert.Equal(stones, Placed());
         }
 
         [Theory]
@@ -124,11 +132,17 @@ namespace Tests
         [InlineData("Inverted Triangle", 2, "1,4 2,2 2,3 2,4 3,1 3,4 4,2 4,3 4,4 5,4")]
         [InlineData("Diamond", 1, "1,2 2,1 2,2 2,3 2,4 3,1 3,2 3,3 3,4 4,1 4,2 4,3 4,4 5,2")]
         [InlineData("Diamond", 2, "1,2 2,1 2,2 2,3 2,4 3,1 3,4 4,1 4,2 4,3 4,4 5,2")]
-        public void BrushShapeCells(string shape, int clicks, string cells)
+        [InlineData("Outline", 1, "1,1 2,1 3,1 4,1 5,1", "5 1")]
+        [InlineData("Checkered Outline", 1, "1,1 1,2", "1 4")]
+        [InlineData("Triangle", 1, "1,1 1,2 1,3 1,4 1,5", "1 5")]
+        [InlineData("Diamond", 1, "1,1 1,2 1,3 1,4 1,5", "1 5")]
+        [InlineData("Diamond", 1, "1,3 1,4 2,2 2,3 2,4 2,5 3,1 3,2 3,3 3,4 3,5 3,6 4,2 4,3 4,4 4,5 5,3 5,4", "5 6")]
+        public async Task BrushShapeCells(string shape, int clicks, string cells, string corner = "5 4")
         {
             Start(1);
-            Run("click \"Brush Button\"", "cell 1 1", "cell 5 4");
-            for (int i = 0; i < clicks; i++) Run($"click \"{shape}\"");
+            Run("click \"Brush Button\"", "cell 1 1", $"cell {corner}");
+            // A thin area once froze the brush: run on another thread, so that a freeze fails the test.
+            await Task.Run(() => { for (int i = 0; i < clicks; i++) Run($"click \"{shape}\""); }).WaitAsync(TimeSpan.FromMinutes(1));
             var temps = Find("Brush").GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Temp")).Select(t => $"{t.position.x},{t.position.y}");
             Assert.Equal(cells, string.Join(" ", temps.OrderBy(s => s)));
         }
