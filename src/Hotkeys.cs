@@ -10,6 +10,11 @@ public class Hotkeys
     public static Hotkeys hotkeys = new Hotkeys();
 
     public KeyCode alt1 = KeyCode.Q;
+    public KeyCode alt2 = KeyCode.W;
+    public KeyCode alt3 = KeyCode.E;
+    public KeyCode alt4 = KeyCode.T;
+    public KeyCode alt5 = KeyCode.I;
+    public KeyCode alt6 = KeyCode.O;
     public KeyCode undo = KeyCode.U;
     public KeyCode redo = KeyCode.R;
     public KeyCode zoomIn = KeyCode.Equals;

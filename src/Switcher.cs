@@ -45,27 +45,27 @@ public class Switcher : MonoBehaviour
                 try { objs[0].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }
 
-            else if (Input.GetKeyDown(KeyCode.Alpha2) || Input.GetKeyDown(Hotkeys.hotkeys.alt1))
+            else if (Input.GetKeyDown(KeyCode.Alpha2) || Input.GetKeyDown(Hotkeys.hotkeys.alt2))
             {
                 try { objs[1].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }
 
-            else if (Input.GetKeyDown(KeyCode.Alpha3) || Input.GetKeyDown(Hotkeys.hotkeys.alt1))
+            else if (Input.GetKeyDown(KeyCode.Alpha3) || Input.GetKeyDown(Hotkeys.hotkeys.alt3))
             {
                 try { objs[2].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }
 
-            else if (Input.GetKeyDown(KeyCode.Alpha4) || Input.GetKeyDown(Hotkeys.hotkeys.alt1))
+            else if (Input.GetKeyDown(KeyCode.Alpha4) || Input.GetKeyDown(Hotkeys.hotkeys.alt4))
             {
                 try { objs[3].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }
 
-            else if (Input.GetKeyDown(KeyCode.Alpha5) || Input.GetKeyDown(Hotkeys.hotkeys.alt1))
+            else if (Input.GetKeyDown(KeyCode.Alpha5) || Input.GetKeyDown(Hotkeys.hotkeys.alt5))
             {
                 try { objs[4].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }
 
-            else if (Input.GetKeyDown(KeyCode.Alpha6) || Input.GetKeyDown(Hotkeys.hotkeys.alt1))
+            else if (Input.GetKeyDown(KeyCode.Alpha6) || Input.GetKeyDown(Hotkeys.hotkeys.alt6))
             {
                 try { objs[5].GetComponent<SwitchHandler>().ChangeSprite(); } catch { }
             }

@@ -45,6 +45,8 @@ namespace Tests
             Assert.Equal("Soil Block 1", soil.sprite.name);
             Run("key 3");
             Assert.Equal("Soil Block 2", soil.sprite.name);
+            Run("key w");
+            Assert.Equal("Soil Block 1", soil.sprite.name);
             Run("click \"Stone Block\"", "frames 1");
             Assert.Equal(("Soil Block", "Stone Block"), (soil.sprite.name, Names("Switcher")));
         }
