@@ -79,7 +79,7 @@ public class PlannerSlot : MonoBehaviour
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
                 }
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
@@ -122,7 +122,7 @@ public class PlannerSlot : MonoBehaviour
                 //Android
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
+                    backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
                 }
                 //IOS
                 else if (Application.platform == RuntimePlatform.IPhonePlayer)
@@ -207,7 +207,7 @@ public class PlannerSlot : MonoBehaviour
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            backupDirectory = Application.persistentDataPath.Substring(0, Application.persistentDataPath.IndexOf("Android", System.StringComparison.Ordinal)) + "/PW Tools Data/temp";
+            backupDirectory = Application.persistentDataPath + "/PW Tools Data/temp";
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
