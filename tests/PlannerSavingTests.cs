@@ -73,7 +73,7 @@ namespace Tests
             Assert.Matches(@"^" + Regex.Escape(world.ToUpper()) + @"_\d{8}_\d{6}\.png$", Path.GetFileName(file));
             Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Screenshot Notice(Clone)").text);
             var image = new Texture2D(2, 2);
-            for (int i = 0; i < 100 && !image.LoadImage(File.ReadAllBytes(file)); i++) Thread.Sleep(100);
+            for (int i = 0; i < 100 && !image.LoadImage(ReadWritten(file)); i++) Thread.Sleep(100);
             Assert.Equal((2880, 2160), (image.width, image.height));
             var render = Find("Render Camera");
             Assert.Equal((Vector3.one, Vector3.one, 30f, new Vector3(0.5f, 0.5f, -10)), (Find("Block Placement").transform.localScale,

@@ -85,7 +85,7 @@ namespace Tests
             string file = Directory.GetFiles(dir).Single();
             Assert.Matches(@"/Player_\d{8}_\d{6}_0\.ppm$", file);
             Assert.Equal("Wrote screenshot to " + file, Find<TMP_Text>("Notice(Clone)").text);
-            Assert.Equal(0xFF, File.ReadAllBytes(file)[17]);
+            Assert.Equal(0xFF, ReadWritten(file)[17]);
         }
 
         [Fact]

@@ -56,6 +56,13 @@ namespace Tests
             File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-minutesAgo));
         }
         protected T Read<T>(string world) { using var fs = File.OpenRead(Path.Combine(DataDir, world + ".pwt")); return (T)new BinaryFormatter().Deserialize(fs); }
+        /// <summary>Reads a screenshot that the program writes on a thread of its own: retries while its writer still holds it open, up to <paramref name="ms"/> ms.</summary>
+        protected static byte[] ReadWritten(string file, int ms = 10000)
+        {
+            byte[] bytes = null;
+            System.Threading.SpinWait.SpinUntil(() => { try { bytes = File.ReadAllBytes(file); return true; } catch (IOException) { System.Threading.Thread.Sleep(50); return false; } }, ms);
+            return bytes ?? File.ReadAllBytes(file);
+        }
 
         /// <summary>Picks an item in the planner as a user does: opens its kind in the block menu, clicks its slot, closes the menu.</summary>
         protected void Select(string kind, string item) => Run($"click \"{kind} Button\"", "wait 0.6", $"click \"Block Slots/{item}\"", $"click \"{kind} Button\"");
