@@ -70,7 +70,6 @@ public class WearablesSearch : MonoBehaviour
         int sourceWordCount = source.Length;
         int targetWordCount = target.Length;
 
-        // Step 1
         if (sourceWordCount == 0)
             return targetWordCount;
 
@@ -81,7 +80,6 @@ public class WearablesSearch : MonoBehaviour
         // first j of target.
         int[,] distance = new int[sourceWordCount + 1, targetWordCount + 1];
 
-        // Step 2
         for (int i = 0; i <= sourceWordCount; distance[i, 0] = i++)
             ;
 
@@ -94,10 +92,8 @@ public class WearablesSearch : MonoBehaviour
         {
             for (int j = 1; j <= targetWordCount; j++)
             {
-                // Step 3
                 int cost = (target[j - 1] == source[i - 1]) ? 0 : 1;
 
-                // Step 4
                 distance[i, j] = Math.Min(Math.Min(distance[i - 1, j] + 1, distance[i, j - 1] + 1), distance[i - 1, j - 1] + cost);
             }
         }
