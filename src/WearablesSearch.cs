@@ -67,30 +67,30 @@ public class WearablesSearch : MonoBehaviour
         // equality first, so it never sees this value.
         if (source == target) return source.Length;
 
-        int sourceWordCount = source.Length;
-        int targetWordCount = target.Length;
+        int sourceLength = source.Length;
+        int targetLength = target.Length;
 
-        if (sourceWordCount == 0)
-            return targetWordCount;
+        if (sourceLength == 0)
+            return targetLength;
 
-        if (targetWordCount == 0)
-            return sourceWordCount;
+        if (targetLength == 0)
+            return sourceLength;
 
         // Row i, column j holds the distance between the first i characters of source and the
         // first j of target.
-        int[,] distance = new int[sourceWordCount + 1, targetWordCount + 1];
+        int[,] distance = new int[sourceLength + 1, targetLength + 1];
 
-        for (int i = 0; i <= sourceWordCount; distance[i, 0] = i++)
+        for (int i = 0; i <= sourceLength; distance[i, 0] = i++)
             ;
 
         // The first row and column are the cost of building a prefix from nothing, one insert per
         // character.
-        for (int j = 0; j <= targetWordCount; distance[0, j] = j++)
+        for (int j = 0; j <= targetLength; distance[0, j] = j++)
             ;
 
-        for (int i = 1; i <= sourceWordCount; i++)
+        for (int i = 1; i <= sourceLength; i++)
         {
-            for (int j = 1; j <= targetWordCount; j++)
+            for (int j = 1; j <= targetLength; j++)
             {
                 int cost = (target[j - 1] == source[i - 1]) ? 0 : 1;
 
@@ -98,7 +98,7 @@ public class WearablesSearch : MonoBehaviour
             }
         }
         // The bottom-right cell covers both whole strings.
-        return distance[sourceWordCount, targetWordCount];
+        return distance[sourceLength, targetLength];
     }
 
     /// <summary>
@@ -150,30 +150,30 @@ public class WearablesSearch : MonoBehaviour
         foreach (WearablesData wd in wearablesList.familiars) { pairs.Add(wd, CalculateSimilarity(text, wd.name.ToLower())); }
         foreach (WearablesData wd in wearablesList.mount) { pairs.Add(wd, CalculateSimilarity(text, wd.name.ToLower())); }
 
-        List<GameObject> l = new List<GameObject>(current);
+        List<GameObject> shownButtons = new List<GameObject>(current);
 
         if (pairs.Count > 0)
         {
             // Sorted by similarity, best first; the order of ties is not defined.
             var sorted = from pair in pairs orderby pair.Value descending select pair;
 
-            // s1 holds the names of the buttons on screen and s2 the names of the new top ten,
-            // which are compared to decide whether to rebuild.
-            List<string> s1 = new List<string>();
-            List<string> s2 = new List<string>();
-            List<WearablesData> s3 = new List<WearablesData>();
+            // shownNames holds the names of the buttons on screen and topNames the names of the new
+            // top ten, which are compared to decide whether to rebuild.
+            List<string> shownNames = new List<string>();
+            List<string> topNames = new List<string>();
+            List<WearablesData> topItems = new List<WearablesData>();
 
-            foreach (GameObject obj in l)
+            foreach (GameObject obj in shownButtons)
             {
-                s1.Add(obj.name);
+                shownNames.Add(obj.name);
             }
 
             foreach (KeyValuePair<WearablesData, double> pair in sorted)
             {
-                if (s2.Count < 10)
+                if (topNames.Count < 10)
                 {
-                    s2.Add(pair.Key.name);
-                    s3.Add(pair.Key);
+                    topNames.Add(pair.Key.name);
+                    topItems.Add(pair.Key);
                 }
 
             }
@@ -181,23 +181,23 @@ public class WearablesSearch : MonoBehaviour
             // Buttons are built in reversed order, so the new names are reversed too; otherwise a
             // result that hasn't changed would never match and the buttons would be rebuilt every
             // frame.
-            s2.Reverse();
+            topNames.Reverse();
 
-            bool match = CheckMatch(s1, s2);
+            bool match = CheckMatch(shownNames, topNames);
 
             // Buttons are rebuilt only when the top ten names change, which keeps them from being
             // destroyed and re-created on every frame.
             if (!match)
             {
-                foreach (GameObject obj in l)
+                foreach (GameObject obj in shownButtons)
                 {
                     Destroy(obj);
                 }
                 current.Clear();
 
-                s3.Reverse();
+                topItems.Reverse();
 
-                foreach (WearablesData wd in s3)
+                foreach (WearablesData wd in topItems)
                 {
                     if (current.Count < 10)
                     {
