@@ -112,7 +112,7 @@ public class WearablesSearch : MonoBehaviour
         if (source == target) return 1.0;
 
         int stepsToSame = Compute(source, target);
-        return 1.0 - ((double)stepsToSame / (double)Math.Max(source.Length, target.Length));
+        return 1.0 - ((double)stepsToSame / Math.Max(source.Length, target.Length));
     }
 
     /// <summary>
