@@ -127,151 +127,151 @@ public class WearablesHandle : MonoBehaviour
         {
             // The slot prefab must carry a WearablesSlot component, or GetComponent returns null
             // and the next line throws.
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hats.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hats.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
             // data and eh are set right after Instantiate. A slot that reads them in its own Awake
             // or OnEnable would still see them unset.
-            hat.eh = eh;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.pants)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,pants.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,pants.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.shoes)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,shoes.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,shoes.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         // The list names differ from the grid names (shirt, beard, neck, hoodie, teeth). Pair each
         // list with its grid by this code, not by spelling.
         foreach (WearablesData wd in wearablesList.shirt)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,shirts.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,shirts.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.overalls)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,overalls.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,overalls.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.gloves)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,gloves.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,gloves.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.back)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,back.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,back.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.backHand)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,backHand.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,backHand.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.beard)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,beards.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,beards.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.tights)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,tights.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,tights.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.masks)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,masks.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,masks.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.glasses)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,glasses.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,glasses.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.contactLenses)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,contactLenses.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,contactLenses.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.ears)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,ears.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,ears.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.eyebrows)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,eyebrows.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,eyebrows.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.neck)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,necks.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,necks.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.hoodie)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hoodies.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hoodies.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.epicPWR)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,epicPWR.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,epicPWR.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.teeth)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,teeths.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,teeths.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.tails)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,tails.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,tails.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.weapons)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,weapons.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,weapons.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.hairs)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hairs.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,hairs.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.familiars)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,familiars.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,familiars.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
         foreach (WearablesData wd in wearablesList.mount)
         {
-            WearablesSlot hat = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,mount.transform).GetComponent<WearablesSlot>();
-            hat.data = wd;
-            hat.eh = eh;
+            WearablesSlot slot = Instantiate(slotPrefab, Vector3.zero, Quaternion.identity,mount.transform).GetComponent<WearablesSlot>();
+            slot.data = wd;
+            slot.eh = eh;
         }
 
         // Runs only after all grids exist, because ChangeSection touches every one of them. Hats,
