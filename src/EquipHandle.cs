@@ -297,13 +297,13 @@ public class EquipHandle : MonoBehaviour
 
             if(mask.name == "Dragon Hybrid Mask")
             {
-                GameObject t = GameObject.Find("deepOne_eye");
-                GameObject u = GameObject.Find("deepOne_eye1");
-                GameObject v = GameObject.Find("eyeballs_deepOne");
+                GameObject deepOneEye = GameObject.Find("deepOne_eye");
+                GameObject deepOneEye1 = GameObject.Find("deepOne_eye1");
+                GameObject deepOneEyeballs = GameObject.Find("eyeballs_deepOne");
 
-                t.GetComponent<SpriteRenderer>().material = baseMat;
-                u.GetComponent<SpriteRenderer>().material = baseMat;
-                v.GetComponent<SpriteRenderer>().material = baseMat;
+                deepOneEye.GetComponent<SpriteRenderer>().material = baseMat;
+                deepOneEye1.GetComponent<SpriteRenderer>().material = baseMat;
+                deepOneEyeballs.GetComponent<SpriteRenderer>().material = baseMat;
             }
         }
 
@@ -311,8 +311,8 @@ public class EquipHandle : MonoBehaviour
         {
             if(teeth.name == "Orc Teeth")
             {
-                GameObject g = GameObject.Find("mouth_orc_happy");
-                g.GetComponent<SpriteRenderer>().material = baseMat;
+                GameObject orcMouth = GameObject.Find("mouth_orc_happy");
+                orcMouth.GetComponent<SpriteRenderer>().material = baseMat;
             }
         }
     }
