@@ -111,53 +111,53 @@ public partial class Calculator : MonoBehaviour
 
         // btn00 is centred horizontally between btn8 and btn9 and aligned vertically with btn0.
         // For example, btn8 at x = 100 and btn9 at x = 200 place btn00 at 150.
-        float btn00X = btn8.GetComponent<RectTransform>().anchoredPosition.x;
-        float btn00X2 = btn9.GetComponent<RectTransform>().anchoredPosition.x;
-        float btn00X3 = btn00X + ((btn00X2 - btn00X) / 2);
+        float btn8X = btn8.GetComponent<RectTransform>().anchoredPosition.x;
+        float btn9X = btn9.GetComponent<RectTransform>().anchoredPosition.x;
+        float btn00X = btn8X + ((btn9X - btn8X) / 2);
         float btn00Y = btn0.GetComponent<RectTransform>().anchoredPosition.y;
 
-        btn00.GetComponent<RectTransform>().anchoredPosition = new Vector2(btn00X3, btn00Y);
+        btn00.GetComponent<RectTransform>().anchoredPosition = new Vector2(btn00X, btn00Y);
 
         fishGrid.cellSize = new Vector2(fishPanel.rect.width, 150);
 
         // The panel width less 86 is split into five columns, one per grade: a 586-wide panel
         // gives 100 per cell. Index 0 rows are 20 tall and index 1 rows are 40 tall.
-        float result = fishPanel.rect.width - 26 - 60;
-        dumbFishGrids[0].cellSize = new Vector2(result / 5, 20);
-        dumbFishGrids[1].cellSize = new Vector2(result / 5, 40);
+        float columnsWidth = fishPanel.rect.width - 26 - 60;
+        dumbFishGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        dumbFishGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        kingFishGrids[0].cellSize = new Vector2(result / 5, 20);
-        kingFishGrids[1].cellSize = new Vector2(result / 5, 40);
+        kingFishGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        kingFishGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        herringGrids[0].cellSize = new Vector2(result / 5, 20);
-        herringGrids[1].cellSize = new Vector2(result / 5, 40);
+        herringGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        herringGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        goldFishGrids[0].cellSize = new Vector2(result / 5, 20);
-        goldFishGrids[1].cellSize = new Vector2(result / 5, 40);
+        goldFishGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        goldFishGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        butterflyFishGrids[0].cellSize = new Vector2(result / 5, 20);
-        butterflyFishGrids[1].cellSize = new Vector2(result / 5, 40);
+        butterflyFishGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        butterflyFishGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        halibutGrids[0].cellSize = new Vector2(result / 5, 20);
-        halibutGrids[1].cellSize = new Vector2(result / 5, 40);
+        halibutGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        halibutGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        carpGrids[0].cellSize = new Vector2(result / 5, 20);
-        carpGrids[1].cellSize = new Vector2(result / 5, 40);
+        carpGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        carpGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        seaAnglerGrids[0].cellSize = new Vector2(result / 5, 20);
-        seaAnglerGrids[1].cellSize = new Vector2(result / 5, 40);
+        seaAnglerGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        seaAnglerGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        piranhaGrids[0].cellSize = new Vector2(result / 5, 20);
-        piranhaGrids[1].cellSize = new Vector2(result / 5, 40);
+        piranhaGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        piranhaGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        tunaGrids[0].cellSize = new Vector2(result / 5, 20);
-        tunaGrids[1].cellSize = new Vector2(result / 5, 40);
+        tunaGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        tunaGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        acidPufferGrids[0].cellSize = new Vector2(result / 5, 20);
-        acidPufferGrids[1].cellSize = new Vector2(result / 5, 40);
+        acidPufferGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        acidPufferGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
-        crabGrids[0].cellSize = new Vector2(result / 5, 20);
-        crabGrids[1].cellSize = new Vector2(result / 5, 40);
+        crabGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        crabGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
         InputReset();
         LastInput();

@@ -142,29 +142,29 @@ public class MiningCal : MonoBehaviour
 
         // Puts the "00" key halfway between the X positions of keys 8 and 9, on the same row as
         // key 0. Example: 8 at 100 and 9 at 200 give 150.
-        float x, y, z, a;
-        x = btn8.GetComponent<RectTransform>().anchoredPosition.x;
-        y = btn9.GetComponent<RectTransform>().anchoredPosition.x;
-        z = x + (y - x) / 2;
-        a = btn0.GetComponent<RectTransform>().anchoredPosition.y;
-        btn00.GetComponent<RectTransform>().anchoredPosition = new Vector2(z, a);
+        float btn8X, btn9X, btn00X, btn00Y;
+        btn8X = btn8.GetComponent<RectTransform>().anchoredPosition.x;
+        btn9X = btn9.GetComponent<RectTransform>().anchoredPosition.x;
+        btn00X = btn8X + (btn9X - btn8X) / 2;
+        btn00Y = btn0.GetComponent<RectTransform>().anchoredPosition.y;
+        btn00.GetComponent<RectTransform>().anchoredPosition = new Vector2(btn00X, btn00Y);
 
         //gem size adj
         gemGrid.cellSize = new Vector2(gemPanel.rect.width, 150);
-        float cell;
+        float columnsWidth;
         // Subtracts 26 and 60 from the panel width before splitting it into five equal columns,
         // one for each gem size. The first grid of each kind uses rows 20 high, the second 40.
-        cell = gemPanel.rect.width - 26 - 60;
-        topazGrids[0].cellSize = new Vector2(cell/5, 20);
-        topazGrids[1].cellSize = new Vector2(cell / 5, 40);
-        emeraldGrids[0].cellSize = new Vector2(cell / 5, 20);
-        emeraldGrids[1].cellSize = new Vector2(cell / 5, 40);
-        sapphireGrids[0].cellSize = new Vector2(cell / 5, 20);
-        sapphireGrids[1].cellSize = new Vector2(cell / 5, 40);
-        rubyGrids[0].cellSize = new Vector2(cell / 5, 20);
-        rubyGrids[1].cellSize = new Vector2(cell / 5, 40);
-        diamondGrids[0].cellSize = new Vector2(cell / 5, 20);
-        diamondGrids[1].cellSize = new Vector2(cell / 5, 40);
+        columnsWidth = gemPanel.rect.width - 26 - 60;
+        topazGrids[0].cellSize = new Vector2(columnsWidth/5, 20);
+        topazGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
+        emeraldGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        emeraldGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
+        sapphireGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        sapphireGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
+        rubyGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        rubyGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
+        diamondGrids[0].cellSize = new Vector2(columnsWidth / 5, 20);
+        diamondGrids[1].cellSize = new Vector2(columnsWidth / 5, 40);
 
         // Order matters: InputReset turns empty fields into "0" before Cal parses them, and
         // InputCap trims to five characters before Cal, so long.Parse never sees an empty string.
@@ -1251,48 +1251,48 @@ public class MiningCal : MonoBehaviour
     /// </summary>
     private void Cal()
     {
-        long x = 0;
+        long result = 0;
         
         //Topaz
-        x += long.Parse(topaz[0].text) * 3;
-        x += long.Parse(topaz[1].text) * 6;
-        x += long.Parse(topaz[2].text) * 12;
-        x += long.Parse(topaz[3].text) * 30;
-        x += long.Parse(topaz[4].text) * 90;
+        result += long.Parse(topaz[0].text) * 3;
+        result += long.Parse(topaz[1].text) * 6;
+        result += long.Parse(topaz[2].text) * 12;
+        result += long.Parse(topaz[3].text) * 30;
+        result += long.Parse(topaz[4].text) * 90;
 
         //Emerald
-        x += long.Parse(emerald[0].text) * 5;
-        x += long.Parse(emerald[1].text) * 10;
-        x += long.Parse(emerald[2].text) * 20;
-        x += long.Parse(emerald[3].text) * 50;
-        x += long.Parse(emerald[4].text) * 150;
+        result += long.Parse(emerald[0].text) * 5;
+        result += long.Parse(emerald[1].text) * 10;
+        result += long.Parse(emerald[2].text) * 20;
+        result += long.Parse(emerald[3].text) * 50;
+        result += long.Parse(emerald[4].text) * 150;
 
         //Sapphire
-        x += long.Parse(sapphire[0].text) * 10;
-        x += long.Parse(sapphire[1].text) * 20;
-        x += long.Parse(sapphire[2].text) * 40;
-        x += long.Parse(sapphire[3].text) * 100;
-        x += long.Parse(sapphire[4].text) * 300;
+        result += long.Parse(sapphire[0].text) * 10;
+        result += long.Parse(sapphire[1].text) * 20;
+        result += long.Parse(sapphire[2].text) * 40;
+        result += long.Parse(sapphire[3].text) * 100;
+        result += long.Parse(sapphire[4].text) * 300;
 
         //Ruby
-        x += long.Parse(ruby[0].text) * 20;
-        x += long.Parse(ruby[1].text) * 40;
-        x += long.Parse(ruby[2].text) * 80;
-        x += long.Parse(ruby[3].text) * 200;
-        x += long.Parse(ruby[4].text) * 600;
+        result += long.Parse(ruby[0].text) * 20;
+        result += long.Parse(ruby[1].text) * 40;
+        result += long.Parse(ruby[2].text) * 80;
+        result += long.Parse(ruby[3].text) * 200;
+        result += long.Parse(ruby[4].text) * 600;
 
         //Diamond
-        x += long.Parse(diamond[0].text) * 30;
-        x += long.Parse(diamond[1].text) * 60;
-        x += long.Parse(diamond[2].text) * 120;
-        x += long.Parse(diamond[3].text) * 300;
-        x += long.Parse(diamond[4].text) * 900;
+        result += long.Parse(diamond[0].text) * 30;
+        result += long.Parse(diamond[1].text) * 60;
+        result += long.Parse(diamond[2].text) * 120;
+        result += long.Parse(diamond[3].text) * 300;
+        result += long.Parse(diamond[4].text) * 900;
 
 
 
         // With five digits per field the largest total is 99999 times the sum of all 25 values,
         // far inside long, so no overflow check is needed.
-        total.text = "Total: " + x.ToString();
+        total.text = "Total: " + result.ToString();
     }
 
     /// <summary>
