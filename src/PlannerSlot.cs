@@ -223,24 +223,24 @@ public class PlannerSlot : MonoBehaviour
             System.IO.File.Delete(backupDirectory);
         }
 
-        string backupDirectory1 = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data");
+        string plannerPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/PW Tools Data");
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            backupDirectory1 = Application.persistentDataPath + "/PW Tools Data";
+            plannerPath = Application.persistentDataPath + "/PW Tools Data";
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            backupDirectory1 = Application.persistentDataPath + "/PW Tools Data";
+            plannerPath = Application.persistentDataPath + "/PW Tools Data";
         }
 
         //Sub Directory
-        backupDirectory1 = backupDirectory1 + "/" + transform.parent.name + ".pwt";
+        plannerPath = plannerPath + "/" + transform.parent.name + ".pwt";
 
-        if (System.IO.File.Exists(backupDirectory1))
+        if (System.IO.File.Exists(plannerPath))
         {
             //Delete the planner file
-            System.IO.File.Delete(backupDirectory1);
+            System.IO.File.Delete(plannerPath);
         }
 
         //Destroy
