@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Extension used for saved wearable files.
+/// Extension used for saved planner files.
 /// </summary>
 public static class Settings
 {
