@@ -152,12 +152,11 @@ public class Cam : MonoBehaviour
                     if (orthSize > thisCam.orthographicSize)
                     {
                         // PredictionCam reports where an edge would land at the new size;
-                        // subtracting the current edge gives how far it moves. GetSizeRight gives
-                        // the left edge and GetSizeLeft the right one.
+                        // subtracting the current edge gives how far it moves.
                         float minDist = PredictionCam.ins.GetSizeBottom(orthSize, transform.position) - bottom.y;
                         float maxDist = PredictionCam.ins.GetSizeTop(orthSize, transform.position) - top.y;
-                        float minXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - left.x;
-                        float maxXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - right.x;
+                        float minXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - left.x;
+                        float maxXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - right.x;
                         Vector3 newPos = pos;
 
                         if (newPos.y + minDist < maxBottom)
@@ -250,8 +249,8 @@ public class Cam : MonoBehaviour
                     {
                         float minDist = PredictionCam.ins.GetSizeBottom(orthSize, transform.position) - bottom.y;
                         float maxDist = PredictionCam.ins.GetSizeTop(orthSize, transform.position) - top.y;
-                        float minXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - left.x;
-                        float maxXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - right.x;
+                        float minXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - left.x;
+                        float maxXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - right.x;
                         Vector3 newPos = pos;
 
                         if (newPos.y + minDist < maxBottom)
@@ -307,8 +306,8 @@ public class Cam : MonoBehaviour
                     {
                         float minDist = PredictionCam.ins.GetSizeBottom(orthSize, transform.position) - bottom.y;
                         float maxDist = PredictionCam.ins.GetSizeTop(orthSize, transform.position) - top.y;
-                        float minXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - left.x;
-                        float maxXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - right.x;
+                        float minXDist = PredictionCam.ins.GetSizeLeft(orthSize, transform.position) - left.x;
+                        float maxXDist = PredictionCam.ins.GetSizeRight(orthSize, transform.position) - right.x;
                         Vector3 newPos = pos;
 
                         if (newPos.y + minDist < maxBottom)

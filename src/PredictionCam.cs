@@ -49,10 +49,7 @@ public class PredictionCam : MonoBehaviour
         return thisCam.ViewportToWorldPoint(new Vector3(0.5f, 1, 0)).y;
     }
 
-    /// <summary>
-    /// Viewport x = 1 is the right edge, so this returns the right edge despite the name.
-    /// </summary>
-    public float GetSizeLeft(float size, Vector3 position)
+    public float GetSizeRight(float size, Vector3 position)
     {
         //Chnaging size, position
         thisCam.orthographicSize = size;
@@ -66,10 +63,7 @@ public class PredictionCam : MonoBehaviour
         return thisCam.ViewportToWorldPoint(new Vector3(1, 0.5f, 0)).x;
     }
 
-    /// <summary>
-    /// Viewport x = 0 is the left edge, so this returns the left edge despite the name.
-    /// </summary>
-    public float GetSizeRight(float size, Vector3 position)
+    public float GetSizeLeft(float size, Vector3 position)
     {
         //Chnaging size, position
         thisCam.orthographicSize = size;
