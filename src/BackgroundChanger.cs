@@ -24,11 +24,11 @@ public class BackgroundChanger : MonoBehaviour
 
     public void ChangeInteract(Button btn)
     {
-        foreach(Button btns in buttons)
+        foreach(Button button in buttons)
         {
-            if (!btns.interactable)
+            if (!button.interactable)
             {
-                btns.interactable = true;
+                button.interactable = true;
             }
         }
 

@@ -167,8 +167,8 @@ public class Brush : MonoBehaviour
             if (pos1Block != null && pos2Block != null)
             {
                 // Remember the previous area to detect a change below.
-                Vector2 testMinPos = minPos;
-                Vector2 testMaxPos = maxPos;
+                Vector2 previousMinPos = minPos;
+                Vector2 previousMaxPos = maxPos;
                 if (highlight == null)
                 {
                     highlight = new GameObject("Highlight Area");  //creating empty object to represent spot of highlight
@@ -197,7 +197,7 @@ public class Brush : MonoBehaviour
                 maxPos = math.ceil(maxPos);
                 // Rebuild the preview only when the covered cells change, not every frame. Passing
                 // "false" keeps the alternate variant (inBetween) from toggling on a redraw.
-                if (testMinPos != minPos || testMaxPos != maxPos)
+                if (previousMinPos != minPos || previousMaxPos != maxPos)
                 {
                     ChangeShape(lastShape.ToString() + ", false");
                 }
@@ -252,12 +252,12 @@ public class Brush : MonoBehaviour
         }
         brushSettings.SetActive(false);
     }
-    public void ChangeShape(string item)
+    public void ChangeShape(string shapeAndVariant)
     {
         // The argument must be "shape,bool", for example "3, true". int.Parse and bool.Parse throw
         // on anything else. bool.Parse ignores surrounding spaces, which is why the " false" built
         // in Update parses.
-        string[] split = item.Split(',');
+        string[] split = shapeAndVariant.Split(',');
         int brushShape = int.Parse(split[0]);
         bool inBetweenBoolean = bool.Parse(split[1]);
 
@@ -1085,7 +1085,7 @@ public class Brush : MonoBehaviour
     /// </summary>
     private List<Vector2> FindPoints(Vector2 start, Vector2 middle, float number)
     {
-        List<Vector2> testP = new List<Vector2>();
+        List<Vector2> points = new List<Vector2>();
 
         // The step is 1/number. Larger numbers mean denser sampling, so fewer cells are skipped on
         // steep lines. A thin area makes the callers' count too small, zero or negative (a negative
@@ -1095,21 +1095,21 @@ public class Brush : MonoBehaviour
         number = Math.Max(number, Math.Max(math.abs(middle.x - start.x), math.abs(middle.y - start.y)));
         for (float i = 0; i <= 1; i += 1 / number)
         {
-            Vector2 tes = Vector2.Lerp(start, middle, i);
-            Vector2 rounded = new Vector2(Mathf.Round(tes.x), Mathf.Round(tes.y));
-            if (testP.Count > 0)
+            Vector2 sample = Vector2.Lerp(start, middle, i);
+            Vector2 rounded = new Vector2(Mathf.Round(sample.x), Mathf.Round(sample.y));
+            if (points.Count > 0)
             {
-                if (testP[testP.Count - 1] != rounded)
+                if (points[points.Count - 1] != rounded)
                 {
-                    testP.Add(rounded);
+                    points.Add(rounded);
                 }
             }
             else
             {
-                testP.Add(rounded);
+                points.Add(rounded);
             }
         }
-        return testP;
+        return points;
     }
     /// <summary>
     /// Removes only the preview pieces (names starting "Temp"). The corner markers and the
@@ -1161,7 +1161,7 @@ public class Brush : MonoBehaviour
     /// </summary>
     public void OnAccept()
     {
-        List<Action> testData = new List<Action>();
+        List<Action> actions = new List<Action>();
         int type;
         // Item types map to the layer numbers used for placed pieces. Only pieces on the same
         // layer are replaced, so a background is not removed by a block.
@@ -1185,9 +1185,9 @@ public class Brush : MonoBehaviour
         {
             type = 11;
         }
-        Transform[] kids3 = bs.gameObject.GetComponentsInChildren<Transform>();
+        Transform[] pieces = bs.gameObject.GetComponentsInChildren<Transform>();
         bool firstChild = false;
-        foreach (Transform child in kids3)
+        foreach (Transform child in pieces)
         {
             // Skip the first entry, the BuildSystem object's own transform.
             if (!firstChild)
@@ -1204,10 +1204,10 @@ public class Brush : MonoBehaviour
                         // positions, like the preview cells.
                         if ((Vector2)child.position == new Vector2(i, j) && child.gameObject.layer == type)
                         {
-                            BlockSystem bs = child.GetComponent<BlockSystem>();
+                            BlockSystem placedBlock = child.GetComponent<BlockSystem>();
                             // Removals are recorded before the new pieces, with the flags reversed
                             // from additions, so undo can put them back.
-                            testData.Add(new Action(bs.item, child.position, true, false));
+                            actions.Add(new Action(placedBlock.item, child.position, true, false));
                             Destroy(child.gameObject);
                         }
                     }
@@ -1244,13 +1244,13 @@ public class Brush : MonoBehaviour
                 tempItem.ZIndex = bs.item.ZIndex;
                 tempItem.name = bs.item.name;
                 tempObj.GetComponent<BlockSystem>().item = tempItem;
-                testData.Add(new Action(tempItem, tempObj.transform.position, false, true));
+                actions.Add(new Action(tempItem, tempObj.transform.position, false, true));
 
             }
         }
 
         // One AddData call for the whole brush stroke makes undo revert all of it at once.
-        ur.AddData(testData, true);
+        ur.AddData(actions, true);
         // Ends brush mode after accepting. Reset also clears the markers and previews that were
         // just turned into pieces.
         Reset();

@@ -107,7 +107,7 @@ public class SearchHandler : MonoBehaviour
                 values.Add(slot, Compute(text, slot.name.ToLower()));
             //Yes, even wires
 
-            var valuesCLONE = new List<GameObject>(current);
+            var currentCopy = new List<GameObject>(current);
 
             if (values.Count > 0)
             {
@@ -121,7 +121,7 @@ public class SearchHandler : MonoBehaviour
                 List<string> newNames = new List<string>();
                 List<InventorySlot> newKeys = new List<InventorySlot>();
 
-                foreach (GameObject obj in valuesCLONE)
+                foreach (GameObject obj in currentCopy)
                     currentNames.Add(obj.name);
 
                 foreach (var pair in sorted)
@@ -138,19 +138,19 @@ public class SearchHandler : MonoBehaviour
                 // frame, which would reset clicks mid-press.
                 if (!CheckMatch(currentNames, newNames))
                 {
-                    foreach (GameObject obj in valuesCLONE)
+                    foreach (GameObject obj in currentCopy)
                         Destroy(obj);
 
                     current.Clear();
 
-                    foreach (var key2 in newKeys)
+                    foreach (var slot in newKeys)
                     {
                         //This if is here because I can't set the list amount
                         if (current.Count < 10)
                         {
                             GameObject obj = Instantiate(prefab, Vector3.zero, Quaternion.identity, temp.transform);
-                            obj.name = key2.name;
-                            obj.GetComponentInChildren<TMP_Text>().text = key2.name;
+                            obj.name = slot.name;
+                            obj.GetComponentInChildren<TMP_Text>().text = slot.name;
                             // Clearing the search on click; SearchOnClick sets the item through
                             // its own listener.
                             obj.GetComponent<Button>().onClick.AddListener(ChangeBlock);

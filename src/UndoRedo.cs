@@ -15,8 +15,8 @@ public class UndoRedo : MonoBehaviour
     /// <summary>
     /// Index of the last entry, or -1 when the list is empty.
     /// </summary>
-    private int UndoCount { get { return undoTracker.Count - 1; } }
-    private int RedoCount { get { return redoTracker.Count - 1; } }
+    private int LastUndoIndex { get { return undoTracker.Count - 1; } }
+    private int LastRedoIndex { get { return redoTracker.Count - 1; } }
     private int maxStorage = 10;
 
     public bool UndoEmpty { get { return undoTracker.Count == 0; } }
@@ -53,7 +53,7 @@ public class UndoRedo : MonoBehaviour
         if (undoTracker.Count == 0)
             return;
 
-        ActionTracker a = undoTracker[UndoCount];
+        ActionTracker a = undoTracker[LastUndoIndex];
 
         // Remove deletes the first equal entry, which is the last one only if the same tracker
         // isn't stored twice.
@@ -67,7 +67,7 @@ public class UndoRedo : MonoBehaviour
         if (redoTracker.Count == 0)
             return;
 
-        ActionTracker a = redoTracker[RedoCount];
+        ActionTracker a = redoTracker[LastRedoIndex];
 
         redoTracker.Remove(a);
 
@@ -80,7 +80,7 @@ public class UndoRedo : MonoBehaviour
     /// </summary>
     public void AddData(List<Action> action, bool brush = false)
     {
-        if (UndoCount < 0)
+        if (LastUndoIndex < 0)
         {
             ActionTracker newAct = new ActionTracker();
             undoTracker.Add(newAct);
@@ -92,7 +92,7 @@ public class UndoRedo : MonoBehaviour
             undoTracker.Add(newAct);
         }
 
-        if (undoTracker[UndoCount].IsFull)
+        if (undoTracker[LastUndoIndex].IsFull)
         {
             ActionTracker newAct = new ActionTracker();
             undoTracker.Add(newAct);
@@ -101,7 +101,7 @@ public class UndoRedo : MonoBehaviour
             SizeChecker();
         }
 
-        ActionTracker a = undoTracker[UndoCount];
+        ActionTracker a = undoTracker[LastUndoIndex];
 
         //Track actions
         foreach (Action act in action)
@@ -114,7 +114,7 @@ public class UndoRedo : MonoBehaviour
 
     private void SizeChecker()
     {
-        if (UndoCount >= maxStorage)
+        if (LastUndoIndex >= maxStorage)
         {
             undoTracker.RemoveAt(0);
         }
