@@ -356,7 +356,7 @@ public class BlockMenu : MonoBehaviour
         //Open, unless the panel was closed while waiting
         if (panelOut)
         {
-            blockSelectUI.anchoredPosition = new Vector2(60, blockSelectUI.anchoredPosition.y); ;
+            blockSelectUI.anchoredPosition = new Vector2(60, blockSelectUI.anchoredPosition.y);
         }
 
         //Stop

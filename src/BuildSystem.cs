@@ -430,11 +430,9 @@ public class BuildSystem : MonoBehaviour
     /// </summary>
     private void RemoveUndoStorer(GameObject obj)
     {
-        Items item = obj.GetComponent<BlockSystem>().item;
-
         List<Action> actions = new List<Action>();
 
-        actions.Add(new Action(item, obj.transform.position, true, false));
+        actions.Add(new Action(obj.GetComponent<BlockSystem>().item, obj.transform.position, true, false));
 
         undoredo.AddData(actions, false);
     }

@@ -38,9 +38,8 @@ public class SearchOnClick : MonoBehaviour
 
     void ChangeBlock()
     {
-        Items item = FindItem();
         // A null from FindItem is assigned as is.
-        sys.item = item;
+        sys.item = FindItem();
     }
 
     /// <summary>

@@ -82,20 +82,17 @@ public class UndoRedo : MonoBehaviour
     {
         if (LastUndoIndex < 0)
         {
-            ActionTracker newAct = new ActionTracker();
-            undoTracker.Add(newAct);
+            undoTracker.Add(new ActionTracker());
         }
 
         if (brush)
         {
-            ActionTracker newAct = new ActionTracker();
-            undoTracker.Add(newAct);
+            undoTracker.Add(new ActionTracker());
         }
 
         if (undoTracker[LastUndoIndex].IsFull)
         {
-            ActionTracker newAct = new ActionTracker();
-            undoTracker.Add(newAct);
+            undoTracker.Add(new ActionTracker());
             // Only called when a tracker is added, so the oldest is dropped once there are more
             // than maxStorage + 1 entries.
             SizeChecker();
