@@ -56,11 +56,11 @@ namespace Tests
             File.SetLastWriteTime(file, DateTime.Now.AddMinutes(-minutesAgo));
         }
         protected T Read<T>(string world) { using var fs = File.OpenRead(Path.Combine(DataDir, world + ".pwt")); return (T)new BinaryFormatter().Deserialize(fs); }
-        /// <summary>Reads a screenshot that the program writes on a thread of its own: retries while its writer still holds it open, up to <paramref name="ms"/> ms.</summary>
-        protected static byte[] ReadWritten(string file, int ms = 10000)
+        /// <summary>Reads a screenshot that the program writes on a thread of its own: retries while its writer still holds it open, up to 10 s.</summary>
+        protected static byte[] ReadWritten(string file)
         {
             byte[] bytes = null;
-            System.Threading.SpinWait.SpinUntil(() => { try { bytes = File.ReadAllBytes(file); return true; } catch (IOException) { System.Threading.Thread.Sleep(50); return false; } }, ms);
+            System.Threading.SpinWait.SpinUntil(() => { try { bytes = File.ReadAllBytes(file); return true; } catch (IOException) { System.Threading.Thread.Sleep(50); return false; } }, 10000);
             return bytes ?? File.ReadAllBytes(file);
         }
 
